@@ -93,5 +93,13 @@ namespace ChineseInput
         /// allows that assignment.
         /// </summary>
         static readonly Dictionary<string, string[]> Boshiamy_Dict;
+
+        /// <summary>
+        /// The candidates of the typed code, one character each; null when the code has none.
+        /// </summary>
+        public static string[] Result(string Code)
+        {
+            return Class.Lookup.Result(Boshiamy_Dict, Code);
+        }
     }
 }

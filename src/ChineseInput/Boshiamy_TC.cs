@@ -85,5 +85,12 @@ namespace ChineseInput
             {"Z", Z}
         };
 
+        /// <summary>
+        /// The candidates of the typed code, one character each; null when the code has none.
+        /// </summary>
+        public static string[] Result(string Code)
+        {
+            return Class.Lookup.Result(Boshiamy_Dict, Code);
+        }
     }
 }

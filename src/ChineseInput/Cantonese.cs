@@ -7,11 +7,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Resources;
 using System.Net.Browser;
-using Plugin.Feedback;
 
 using System.IO.IsolatedStorage;
 using System.Xml.Serialization;
-using Class;
+using ChineseInput.Class;
 
 namespace ChineseInput
 {
@@ -87,5 +86,13 @@ namespace ChineseInput
             {"Y", Cantonese_Y}, {"Z", Cantonese_Z}
         };
         #endregion
+
+        /// <summary>
+        /// The candidates of the typed code, one character each; null when the code has none.
+        /// </summary>
+        public static string[] Result(string Code)
+        {
+            return Class.Lookup.Result(Cantonese_Dict, Code);
+        }
     }
 }

@@ -13,7 +13,6 @@ using System.Xml.Serialization;
 using System.Windows.Interop;
 using System.Windows.Resources;
 using ChineseInput.BingTranslator;
-using Microsoft.Windows;
 using FileDbNs;
 using System.Windows.Navigation;
 using System.Windows.Markup;

@@ -130,12 +130,6 @@ namespace ChineseInput
 
         #region Properties
 
-        /// <summary>
-        /// This is the page of the extended result panel. It is reset to 0 whenever that panel is
-        /// rebuilt after a turn.
-        /// </summary>
-        int CurrentPage = 0;
-
         #region Add_ListBoxItem
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace ChineseInput
                 for (int i = 0; i < Assoc.Length; i++)
                 {
                     StackPanel Panel = new StackPanel();
-                    Panel.Orientation = Orientation.Horizontal;
+                    Panel.Orientation = System.Windows.Controls.Orientation.Horizontal;
                     Panel.HorizontalAlignment = HorizontalAlignment.Stretch;
                     Panel.VerticalAlignment = VerticalAlignment.Stretch;
                     int Width = 0;
@@ -100,7 +100,7 @@ namespace ChineseInput
                 for (int i = 0; i < Assoc.Length; i++)
                 {
                     StackPanel Panel = new StackPanel();
-                    Panel.Orientation = Orientation.Horizontal;
+                    Panel.Orientation = System.Windows.Controls.Orientation.Horizontal;
                     Panel.HorizontalAlignment = HorizontalAlignment.Stretch;
                     Panel.VerticalAlignment = VerticalAlignment.Stretch;
                     int Width = 0;

@@ -9,8 +9,7 @@ using System.Windows.Resources;
 using System.Net.Browser;
 using System.IO.IsolatedStorage;
 using System.Xml.Serialization;
-using Plugin.Feedback;
-using Class;
+using ChineseInput.Class;
 
 namespace ChineseInput
 {
@@ -73,5 +72,13 @@ namespace ChineseInput
             {"U", U}, {"V", V}, {"W", W}, {"X", X}, {"Y", Y}, {"Z", Z}
         };
         #endregion
+
+        /// <summary>
+        /// The candidates of the typed code, one character each; null when the code has none.
+        /// </summary>
+        public static string[] Result(string Code)
+        {
+            return Class.Lookup.Result(PinYin_Dict, Code);
+        }
     }
 }

@@ -41,5 +41,13 @@ namespace ChineseInput
         {
 
         }
+
+        /// <summary>
+        /// The candidates of the typed code, one character each; null when the code has none.
+        /// </summary>
+        public static string[] Result(string Code)
+        {
+            return Class.Lookup.Result(Quick_Dict, Code);
+        }
     }
 }

@@ -140,7 +140,7 @@ namespace ChineseInput
                 // together in DefaultSearch_ListPicker_Changed.
                 fieldValues.Add("Discription", "DefaultSearch");
                 fieldValues.Add("Value", 0);
-                fieldValues.Add("Path", null);
+                fieldValues.Add("Path", "");
                 db.AddRecord(fieldValues);
                 fieldValues = new FileDbNs.FieldValues();
                 fieldValues.Add("ID", 4);

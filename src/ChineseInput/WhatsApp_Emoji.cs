@@ -6,7 +6,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Resources;
 using System.Windows.Threading;
 using System.Net.Browser;
-using LinqToVisualTree;
 
 namespace ChineseInput
 {

@@ -66,5 +66,13 @@ namespace ChineseInput
             {"K", K}, {"L", L}, {"M", M}, {"N", N}, {"O", O},  {"P", P}, {"Q", Q}, {"R", R}, {"S", S}, {"T", T}, 
             {"U", U}, {"V", V}, {"W", W}, {"X", X}, {"Y", Y},  {"Z", Z}
         };
+
+        /// <summary>
+        /// The candidates of the typed code, one character each; null when the code has none.
+        /// </summary>
+        public static string[] Result(string Code)
+        {
+            return Class.Lookup.Result(WuBi_Dict, Code);
+        }
     }
 }

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Linq;
 
 
-namespace Class
+namespace ChineseInput.Class
 {
     public sealed class Control
     {

@@ -7,7 +7,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 
-namespace Class
+namespace ChineseInput.Class
 {
     public sealed class Define
     {

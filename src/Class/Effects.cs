@@ -10,7 +10,7 @@ using System.Windows.Media.Animation;
 using Microsoft.Devices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
-namespace Class {
+namespace ChineseInput.Class {
     public sealed class Effects {
         /// <summary>
         /// The sounds load when the class is first used; a missing file makes every member of

@@ -7,7 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 
-namespace Class
+namespace ChineseInput.Class
 {
     public sealed class FirstTimeRun
     {

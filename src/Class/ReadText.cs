@@ -3,7 +3,7 @@ using System;
 using System.Windows;
 using System.IO;
 
-namespace Class
+namespace ChineseInput.Class
 {
     public sealed class ReadText
     {

@@ -1,7 +1,7 @@
 using Microsoft.Phone.Shell;
 using System.Windows;
 
-namespace Detection
+namespace ChineseInput.Detection
 {
     /// <summary>
     /// These helpers set the idle modes on the current PhoneApplicationService for the whole app.
