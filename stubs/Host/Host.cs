@@ -272,6 +272,13 @@ namespace PhoneHost
 
         void Tap(string name, int index)
         {
+            // A pivot's headers are always on screen; tapping one shows its item.
+            PivotItem header = Find(name) as PivotItem;
+            if (header != null && header.Parent is Pivot && Roots().Any(r => Shown(r).Contains((Pivot)header.Parent)))
+            {
+                ((Pivot)header.Parent).SelectedItem = header;
+                return;
+            }
             FrameworkElement element = Usable(Find(name));
             if (index < 0)
             {
@@ -279,7 +286,8 @@ namespace PhoneHost
                 return;
             }
             ItemsControl list = element as ItemsControl;
-            UIElement container = list != null ? list.Containers[index] : Shown(element).OfType<ButtonBase>().ElementAt(index);
+            UIElement container = list != null ? Item(list, index) : Shown(element).OfType<ButtonBase>().ElementAtOrDefault(index);
+            if (container == null) throw new HostException("No item " + index + " in " + name);
             ButtonBase button = Shown(container).OfType<ButtonBase>().FirstOrDefault();
             if (button != null) Press(button, 0);
             else
@@ -308,8 +316,15 @@ namespace PhoneHost
         void Menu(string name, int index, string header)
         {
             ItemsControl list = (ItemsControl)Usable(Find(name));
-            FrameworkElement owner = Walk(list.Containers[index]).OfType<FrameworkElement>().First(e => e.ContextMenu != null);
+            FrameworkElement owner = Walk(Item(list, index)).OfType<FrameworkElement>().First(e => e.ContextMenu != null);
             ContextMenuService.GetContextMenu(owner).Items.First(i => (string)i.Header == header).RaiseClick();
+        }
+
+        UIElement Item(ItemsControl list, int index)
+        {
+            List<UIElement> items = list.VisualChildren.ToList();
+            if (index >= items.Count) throw new HostException("No item " + index + " in " + list.Name);
+            return items[index];
         }
 
         void Check(FrameworkElement element, bool on)
@@ -325,8 +340,9 @@ namespace PhoneHost
             if (bar == null || !bar.IsVisible) throw new HostException("The app bar is hidden");
             int index;
             ApplicationBarMenuItem item = int.TryParse(text, out index)
-                ? (ApplicationBarMenuItem)bar.Buttons[index]
-                : bar.MenuItems.Cast<ApplicationBarMenuItem>().Concat(bar.Buttons.Cast<ApplicationBarMenuItem>()).First(i => i.Text == text);
+                ? bar.Buttons.Cast<ApplicationBarMenuItem>().ElementAtOrDefault(index)
+                : bar.MenuItems.Cast<ApplicationBarMenuItem>().Concat(bar.Buttons.Cast<ApplicationBarMenuItem>()).FirstOrDefault(i => i.Text == text);
+            if (item == null) throw new HostException("No app-bar entry " + text);
             if (!item.IsEnabled) throw new HostException(item.Text + " is disabled");
             item.RaiseClick();
         }
@@ -369,7 +385,7 @@ namespace PhoneHost
             else if (element is TextBox) text = ((TextBox)element).Text;
             else if (element is ToggleSwitch) text = ((ToggleSwitch)element).Header + ": " + ((ToggleSwitch)element).Content + (((ToggleSwitch)element).IsChecked == true ? " [on]" : " [off]");
             else if (element is ToggleButton) text = ((ToggleButton)element).Content + (((ToggleButton)element).IsChecked == true ? " [x]" : " [ ]");
-            else if (element is PivotItem) text = ((PivotItem)element).Header as string;
+            else if (element is Pivot) text = string.Join(" | ", ((Pivot)element).Items.OfType<PivotItem>().Select(i => i == ((Pivot)element).SelectedItem ? "[" + i.Header + "]" : i.Header));
             else if (element is RangeBase && !(element is ProgressBar)) text = ((RangeBase)element).Value.ToString();
             else if (element is ContentControl) text = ((ContentControl)element).Content as string;
             if (framework != null && (framework.Name != null || !string.IsNullOrEmpty(text)))
