@@ -200,12 +200,6 @@ namespace PhoneHost
             string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return;
             string rest = words.Length > 1 ? line.Substring(line.IndexOf(words[1], words[0].Length)) : "";
-            switch (words[0])
-            {
-                case "answer": State["answer"] = words[1]; return;
-                case "choose": ((Queue<string>)State["choices"]).Enqueue(words[1] == "cancel" ? null : words[1]); return;
-                case "contact": Contacts.Add(words.Skip(1).Take(3).Select(w => w == "-" ? null : w).ToArray()); return;
-            }
             if (!IsRunning)
             {
                 Print("App is not running");
@@ -380,8 +374,14 @@ namespace PhoneHost
         {
             if (element.Visibility == Visibility.Collapsed) return;
             FrameworkElement framework = element as FrameworkElement;
-            string text = null;
-            if (element is TextBlock) text = ((TextBlock)element).Text;
+            string text = null, note = "";
+            if (element is TextBlock)
+            {
+                // A text coloured other than the theme's foreground shows its colour, e.g. a red phrase.
+                text = ((TextBlock)element).Text;
+                Brush brush = ((TextBlock)element).Foreground;
+                if (brush != null && brush.ToString() != Theme["PhoneForegroundColor"].ToString()) note = " " + brush;
+            }
             else if (element is TextBox) text = ((TextBox)element).Text;
             else if (element is ToggleSwitch) text = ((ToggleSwitch)element).Header + ": " + ((ToggleSwitch)element).Content + (((ToggleSwitch)element).IsChecked == true ? " [on]" : " [off]");
             else if (element is ToggleButton) text = ((ToggleButton)element).Content + (((ToggleButton)element).IsChecked == true ? " [x]" : " [ ]");
@@ -392,7 +392,7 @@ namespace PhoneHost
             {
                 Control control = element as Control;
                 Print(new string(' ', depth * 2) + element.GetType().Name + (framework.Name != null ? " " + framework.Name : "")
-                    + (text != null ? " \"" + text.Replace("\n", "\\n") + "\"" : "") + (control != null && !control.IsEnabled ? " (disabled)" : ""));
+                    + (text != null ? " \"" + text.Replace("\n", "\\n") + "\"" : "") + note + (control != null && !control.IsEnabled ? " (disabled)" : ""));
                 depth++;
             }
             foreach (UIElement child in element.ShownChildren) Describe(child, depth);

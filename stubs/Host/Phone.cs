@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 
@@ -45,14 +46,18 @@ namespace PhoneHost
         /// <summary>One command of HOST.md; `tile I` starts the app from pinned tile I.</summary>
         public string Run(string line)
         {
-            string[] words = line.Trim().Split(' ');
-            if (words[0] == "tile")
+            string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            switch (words[0])
             {
-                List<string[]> tiles = (List<string[]>)state["tiles"];
-                int index = int.Parse(words[1]);
-                if (index >= tiles.Count) return "No tile " + index + Environment.NewLine;
-                return Start(tiles[index][0]);
+                case "answer": state["answer"] = words[1]; return "";
+                case "choose": ((Queue<string>)state["choices"]).Enqueue(words[1] == "cancel" ? null : words[1]); return "";
+                case "contact": ((List<string[]>)state["contacts"]).Add(words.Skip(1).Take(3).Select(w => w == "-" ? null : w).ToArray()); return "";
+                case "tile":
+                    List<string[]> tiles = (List<string[]>)state["tiles"];
+                    int index = int.Parse(words[1]);
+                    return index < tiles.Count ? Start(tiles[index][0]) : "No tile " + index + Environment.NewLine;
             }
+            if (host == null) return "App is not running" + Environment.NewLine;
             return (string)host.GetType().GetMethod("Execute").Invoke(host, new object[] { line });
         }
 

@@ -37,6 +37,39 @@ namespace ChineseInput.Tests
             return shown;
         }
 
+        /// <summary>Taps the letter keys of a code, e.g. "ming", in the keyboard's QWERTY places.</summary>
+        protected string Keys(string letters)
+        {
+            const string Rows = "qwertyuiop|asdfghjkl|zxcvbnm";
+            return Do(letters.Select(c =>
+            {
+                int row = Rows.Split('|').ToList().FindIndex(r => r.IndexOf(c) >= 0);
+                return "tap Key_" + row + "_" + Rows.Split('|')[row].IndexOf(c);
+            }).ToArray());
+        }
+
+        /// <summary>Switches from English to the method's place in the cycle (1 CangJie … 8 Boshiamy SC).</summary>
+        protected void Method(int place)
+        {
+            for (int i = 0; i < place; i++) Phone.Run("tap Key_IME");
+        }
+
+        /// <summary>Taps the button showing the text among those on screen inside the named panel.</summary>
+        protected string TapButton(string panel, string text)
+        {
+            string[] lines = Phone.Run("show").Split('\n');
+            int start = Array.FindIndex(lines, l => l.Contains(" " + panel));
+            int depth = lines[start].Length - lines[start].TrimStart().Length;
+            int index = 0;
+            for (int i = start + 1; i < lines.Length && lines[i].Length - lines[i].TrimStart().Length > depth; i++)
+            {
+                if (!lines[i].TrimStart().StartsWith("Button")) continue;
+                if (lines[i].Contains("\"" + text + "\"")) return Phone.Run("tap " + panel + " " + index);
+                index++;
+            }
+            throw new InvalidOperationException("No button " + text + " in " + panel);
+        }
+
         /// <summary>The line of `show` that names the element.</summary>
         protected string Line(string name)
         {
