@@ -181,7 +181,7 @@ namespace FileDbNs
         {
             EnsureOpen();
             int index = IndexOfKey(key);
-            return index < 0 ? null : MakeRecord(index, fieldList, includeIndex);
+            return index < 0 ? null : MakeRecord(index);
         }
 
         /// <summary>Changes only the given fields of the record with the given key.</summary>
@@ -225,15 +225,15 @@ namespace FileDbNs
 
         public Table GetAllRecords(string[] fieldList, bool includeIndex, string[] orderByList)
         {
-            return Select(null, fieldList, includeIndex, orderByList);
+            return Select(null, orderByList);
         }
 
         public Table GetMatchingRecords(FilterExpression filter, string[] fieldList, bool includeIndex, string[] orderByList)
         {
-            return Select(filter, fieldList, includeIndex, orderByList);
+            return Select(filter, orderByList);
         }
 
-        private Table Select(FilterExpression filter, string[] fieldList, bool includeIndex, string[] orderByList)
+        private Table Select(FilterExpression filter, string[] orderByList)
         {
             EnsureOpen();
             Field filterField = filter == null ? null : FindField(filter.FieldName);
@@ -257,7 +257,7 @@ namespace FileDbNs
             var table = new Table();
             foreach (int i in ordered ?? indexes)
             {
-                table.Records.Add(MakeRecord(i, fieldList, includeIndex));
+                table.Records.Add(MakeRecord(i));
             }
             return table;
         }
@@ -282,16 +282,13 @@ namespace FileDbNs
             return filter.Equality == Equality.Equals ? equal : !equal;
         }
 
-        private Record MakeRecord(int index, string[] fieldList, bool includeIndex)
+        /// <summary>A copy of the row with every field; the app asks for no field list and no index.</summary>
+        private Record MakeRecord(int index)
         {
             var record = new Record();
-            foreach (string name in fieldList ?? _fields.Select(f => f.Name).ToArray())
+            foreach (Field f in _fields)
             {
-                record[name] = _rows[index][FindField(name).Name];
-            }
-            if (includeIndex)
-            {
-                record["index"] = index;
+                record[f.Name] = _rows[index][f.Name];
             }
             return record;
         }

@@ -30,7 +30,6 @@ namespace System.Windows.Navigation
         public NavigationFailedEventArgs(Uri uri, Exception exception) { Uri = uri; Exception = exception; }
         public Uri Uri { get; }
         public Exception Exception { get; }
-        public bool Handled { get; set; }
     }
     public delegate void NavigationFailedEventHandler(object sender, NavigationFailedEventArgs e);
 
@@ -44,7 +43,6 @@ namespace System.Windows.Navigation
     {
         readonly Microsoft.Phone.Controls.PhoneApplicationFrame frame;
         internal NavigationService(Microsoft.Phone.Controls.PhoneApplicationFrame frame) { this.frame = frame; }
-        public bool CanGoBack { get { return frame.CanGoBack; } }
         public bool Navigate(Uri source) { return frame.Navigate(source); }
         public void GoBack() { frame.GoBack(); }
     }
@@ -120,7 +118,6 @@ namespace Microsoft.Phone.Controls
 
         public event NavigatedEventHandler Navigated;
         public event NavigationFailedEventHandler NavigationFailed;
-        public bool CanGoBack { get { return BackStack.Count > 0; } }
         internal PhoneApplicationPage CurrentPage { get { return Content as PhoneApplicationPage; } }
 
         public bool Navigate(Uri source)

@@ -22,7 +22,7 @@ namespace Microsoft.Phone.Shell
 
     public class LaunchingEventArgs : EventArgs { }
     public class ClosingEventArgs : EventArgs { }
-    public class ActivatedEventArgs : EventArgs { public bool IsApplicationInstancePreserved { get; internal set; } }
+    public class ActivatedEventArgs : EventArgs { }
     public class DeactivatedEventArgs : EventArgs { }
 
     /// <summary>The app's lifetime service, declared in App.xaml; the host raises its events.</summary>
@@ -39,13 +39,8 @@ namespace Microsoft.Phone.Shell
 
         internal void RaiseLaunching() { Launching?.Invoke(this, new LaunchingEventArgs()); }
         internal void RaiseClosing() { Closing?.Invoke(this, new ClosingEventArgs()); }
-        internal void RaiseActivated() { Activated?.Invoke(this, new ActivatedEventArgs { IsApplicationInstancePreserved = true }); }
+        internal void RaiseActivated() { Activated?.Invoke(this, new ActivatedEventArgs()); }
         internal void RaiseDeactivated() { Deactivated?.Invoke(this, new DeactivatedEventArgs()); }
-    }
-
-    public static class SystemTray
-    {
-        public static void SetIsVisible(DependencyObject element, bool isVisible) { }
     }
 
     public interface IApplicationBar
@@ -94,7 +89,6 @@ namespace Microsoft.Phone.Shell
         public int? Count { get; set; }
         public string BackTitle { get; set; }
         public string BackContent { get; set; }
-        public Uri BackBackgroundImage { get; set; }
     }
 
     /// <summary>Start tiles, kept by the phone across runs: uri, title, back title, back content.</summary>
@@ -155,11 +149,11 @@ namespace Microsoft.Phone.Tasks
     }
 
     public class SmsComposeTask : Launcher { public string To { get; set; } public string Body { get; set; } }
-    public class EmailComposeTask : Launcher { public string To { get; set; } public string Cc { get; set; } public string Subject { get; set; } public string Body { get; set; } }
+    public class EmailComposeTask : Launcher { public string To { get; set; } public string Body { get; set; } }
     public class ShareStatusTask : Launcher { public string Status { get; set; } }
     public class SearchTask : Launcher { public string SearchQuery { get; set; } }
     public class WebBrowserTask : Launcher { public string URL { get; set; } public Uri Uri { get; set; } }
-    public class MarketplaceDetailTask : Launcher { public string ContentIdentifier { get; set; } public MarketplaceContentType ContentType { get; set; } }
+    public class MarketplaceDetailTask : Launcher { public MarketplaceContentType ContentType { get; set; } }
 
     /// <summary>A chooser: it answers with the value the host was given next, or Cancel.</summary>
     public abstract class ChooserBase<T> where T : TaskEventArgs, new()
@@ -217,8 +211,6 @@ namespace Microsoft.Phone.UserData
     {
         public IEnumerable<Contact> Results { get; internal set; }
         public object State { get; internal set; }
-        public string Filter { get; internal set; }
-        public FilterKind FilterKind { get; internal set; }
     }
 
     /// <summary>The phone's contacts: the ones the host was given, searched by name.</summary>
@@ -236,7 +228,7 @@ namespace Microsoft.Phone.UserData
                     PhoneNumbers = c[1] == null ? new ContactPhoneNumber[0] : new[] { new ContactPhoneNumber { PhoneNumber = c[1] } },
                     EmailAddresses = c[2] == null ? new ContactEmailAddress[0] : new[] { new ContactEmailAddress { EmailAddress = c[2] } }
                 }).ToList();
-            ContactsSearchEventArgs e = new ContactsSearchEventArgs { Results = found, State = state, Filter = filter, FilterKind = filterKind };
+            ContactsSearchEventArgs e = new ContactsSearchEventArgs { Results = found, State = state };
             Host.Current.Post(() => SearchCompleted?.Invoke(this, e));
         }
     }
@@ -246,7 +238,7 @@ namespace Microsoft.Phone
 {
     public static class PictureDecoder
     {
-        public static WriteableBitmap DecodeJpeg(Stream source) { return new WriteableBitmap(0, 0); }
+        public static WriteableBitmap DecodeJpeg(Stream source) { return new WriteableBitmap(); }
     }
 }
 

@@ -11,17 +11,11 @@ using System.Windows.Media;
 namespace System.Windows.Controls
 {
     public enum Orientation { Vertical, Horizontal }
-    public enum ScrollBarVisibility { Disabled, Auto, Hidden, Visible }
 
     public class TextChangedEventArgs : RoutedEventArgs { }
     public delegate void TextChangedEventHandler(object sender, TextChangedEventArgs e);
 
-    public class SelectionChangedEventArgs : RoutedEventArgs
-    {
-        public SelectionChangedEventArgs(IList removedItems, IList addedItems) { RemovedItems = removedItems; AddedItems = addedItems; }
-        public IList AddedItems { get; }
-        public IList RemovedItems { get; }
-    }
+    public class SelectionChangedEventArgs : RoutedEventArgs { }
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
 
     /// <summary>Children of a panel: adding one makes the panel its parent.</summary>
@@ -41,7 +35,6 @@ namespace System.Windows.Controls
     public class Control : FrameworkElement
     {
         public bool IsEnabled { get; set; } = true;
-        public bool IsTabStop { get; set; } = true;
         public Brush Foreground { get; set; }
         public Brush Background { get; set; }
         public Brush BorderBrush { get; set; }
@@ -109,7 +102,6 @@ namespace System.Windows.Controls
         public double FontSize { get; set; } = 20;
         public FontFamily FontFamily { get; set; }
         public TextWrapping TextWrapping { get; set; }
-        public TextAlignment TextAlignment { get; set; }
         public Thickness Padding { get; set; }
     }
 
@@ -123,7 +115,6 @@ namespace System.Windows.Controls
         public TextWrapping TextWrapping { get; set; }
         public object InputScope { get; set; }
         public int SelectionLength { get; set; }
-        public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
 
         public string Text
         {
@@ -193,8 +184,6 @@ namespace System.Windows.Controls
     public class ScrollViewer : ContentControl
     {
         public double VerticalOffset { get; private set; }
-        public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
-        public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
         public void ScrollToVerticalOffset(double offset) { VerticalOffset = offset; }
     }
 
@@ -370,9 +359,8 @@ namespace System.Windows.Controls.Primitives
             set
             {
                 if (value == selectedIndex || value >= Items.Count) return;
-                object old = SelectedItem;
                 selectedIndex = value;
-                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(new List<object> { old }, new List<object> { SelectedItem }));
+                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs());
             }
         }
 
@@ -399,9 +387,6 @@ namespace System.Windows.Controls.Primitives
             get { return child; }
             set { child = value; Adopt(value); }
         }
-
-        public double HorizontalOffset { get; set; }
-        public double VerticalOffset { get; set; }
 
         public bool IsOpen
         {

@@ -41,10 +41,6 @@ namespace System.Windows.Media
         public static Color Transparent { get { return Color.FromArgb(0, 255, 255, 255); } }
         public static Color White { get { return Color.FromArgb(255, 255, 255, 255); } }
         public static Color Black { get { return Color.FromArgb(255, 0, 0, 0); } }
-        public static Color Red { get { return Color.FromArgb(255, 255, 0, 0); } }
-        public static Color Gray { get { return Color.FromArgb(255, 128, 128, 128); } }
-        public static Color DarkGray { get { return Color.FromArgb(255, 169, 169, 169); } }
-        public static Color LightGray { get { return Color.FromArgb(255, 211, 211, 211); } }
     }
 
     public class Brush { }
@@ -86,12 +82,7 @@ namespace System.Windows.Media.Imaging
         public Uri UriSource { get; set; }
     }
 
-    public class WriteableBitmap : BitmapSource
-    {
-        public WriteableBitmap(int pixelWidth, int pixelHeight) { PixelWidth = pixelWidth; PixelHeight = pixelHeight; }
-        public int PixelWidth { get; }
-        public int PixelHeight { get; }
-    }
+    public class WriteableBitmap : BitmapSource { }
 }
 
 namespace System.Windows.Shapes
@@ -99,8 +90,6 @@ namespace System.Windows.Shapes
     public class Shape : FrameworkElement
     {
         public Media.Brush Fill { get; set; }
-        public Media.Brush Stroke { get; set; }
-        public double StrokeThickness { get; set; }
     }
 
     public class Rectangle : Shape { }

@@ -20,7 +20,6 @@ namespace System.Windows
     public enum HorizontalAlignment { Left, Center, Right, Stretch }
     public enum VerticalAlignment { Top, Center, Bottom, Stretch }
     public enum TextWrapping { NoWrap, Wrap }
-    public enum TextAlignment { Left, Center, Right, Justify }
     public enum GridUnitType { Auto, Pixel, Star }
     public enum MessageBoxButton { OK, OKCancel }
     public enum MessageBoxResult { None, OK, Cancel, Yes, No }
@@ -119,10 +118,7 @@ namespace System.Windows
         public object Tag { get; set; }
         public double Width { get; set; } = double.NaN;
         public double Height { get; set; } = double.NaN;
-        public double ActualWidth { get { return double.IsNaN(Width) ? 0 : Width; } }
         public double ActualHeight { get { return double.IsNaN(Height) ? 0 : Height; } }
-        public double MinWidth { get; set; }
-        public double MinHeight { get; set; }
         public Thickness Margin { get; set; }
         public HorizontalAlignment HorizontalAlignment { get; set; } = HorizontalAlignment.Stretch;
         public VerticalAlignment VerticalAlignment { get; set; } = VerticalAlignment.Stretch;
@@ -307,14 +303,6 @@ namespace System.Windows
             PhoneHost.Host.Current.State["clipboard"] = text;
             PhoneHost.Host.Current.Print("Clipboard \"" + text.Replace("\n", "\\n") + "\"");
         }
-
-        public static string GetText()
-        {
-            object text;
-            return PhoneHost.Host.Current.State.TryGetValue("clipboard", out text) ? (string)text : "";
-        }
-
-        public static bool ContainsText() { return GetText().Length > 0; }
     }
 }
 
@@ -380,7 +368,6 @@ namespace System.Windows.Threading
 
         public void BeginInvoke(Action a) { PhoneHost.Host.Current.Post(a); }
         public void BeginInvoke(Delegate d, params object[] args) { PhoneHost.Host.Current.Post(() => d.DynamicInvoke(args)); }
-        public bool CheckAccess() { return true; }
     }
 
     /// <summary>Ticks on the host's clock, which moves only when the host lets time pass.</summary>

@@ -94,5 +94,18 @@ namespace ChineseInput.Tests
             Phone.Run("wait 600");
             Assert.DoesNotContain("ApplicationTitle", Phone.Run("show"));
         }
+    
+        [Fact]
+        public void TheLightThemeShowsTheDarkVariants()
+        {
+            Phone.UseLightTheme();
+            StartReady();
+            Assert.Contains("TextAreaPin_W", Phone.Run("show"));
+            Phone.Run("bar 發送短訊");
+            Phone.Run("bar 0");
+            string form = Phone.Run("show");
+            Assert.Contains("Add_Select_Tel_Black", form);
+            Assert.DoesNotContain("Add_Select_Tel\n", form.Replace("\r", ""));
+        }
     }
 }
