@@ -56,7 +56,6 @@ namespace Microsoft.Phone.Shell
     {
         public bool IsVisible { get; set; } = true;
         public bool IsMenuEnabled { get; set; } = true;
-        public double Opacity { get; set; } = 1;
         public IList Buttons { get; } = new ArrayList();
         public IList MenuItems { get; } = new ArrayList();
     }
@@ -86,7 +85,6 @@ namespace Microsoft.Phone.Shell
     public class StandardTileData : ShellTileData
     {
         public Uri BackgroundImage { get; set; }
-        public int? Count { get; set; }
         public string BackTitle { get; set; }
         public string BackContent { get; set; }
     }
@@ -127,11 +125,10 @@ namespace Microsoft.Phone.Tasks
     public class TaskEventArgs : EventArgs
     {
         public TaskResult TaskResult { get; set; }
-        public Exception Error { get; set; }
     }
 
-    public class PhoneNumberResult : TaskEventArgs { public string PhoneNumber { get; set; } public string DisplayName { get; set; } }
-    public class EmailResult : TaskEventArgs { public string Email { get; set; } public string DisplayName { get; set; } }
+    public class PhoneNumberResult : TaskEventArgs { public string PhoneNumber { get; set; } }
+    public class EmailResult : TaskEventArgs { public string Email { get; set; } }
 
     /// <summary>A launcher: Show prints the task with the fields that were set.</summary>
     public abstract class Launcher

@@ -38,6 +38,5 @@ namespace Microsoft.Devices
     {
         public static VibrateController Default { get; } = new VibrateController();
         public void Start(TimeSpan duration) { }
-        public void Stop() { }
     }
 }
