@@ -1,7 +1,8 @@
 // Part of the stand-in phone host: the phone that runs one start of the app. It creates App,
 // raises Launching and navigates the frame, keeps the one UI thread's queue and the clock that
-// timers and storyboards tick on, and carries out the commands of HOST.md, printing what the phone
-// shows. The Phone class starts each run in a fresh load context, as a phone starts a new process.
+// timers and storyboards tick on, and carries out the commands listed in the README, printing what
+// the phone shows. The Phone class starts each run in a fresh load context, as a phone starts a new
+// process.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -156,7 +157,7 @@ namespace PhoneHost
             catch (HostException e) { Print(e.Message); }
             catch (Exception e)
             {
-                if (application != null && application.RaiseUnhandledException(e)) return;
+                if (application != null && application.RaiseUnhandledException()) return;
                 Print("App exit (" + e.GetType().FullName + (e.GetType().IsNestedPrivate ? "" : ": " + e.Message) + ")");
                 IsRunning = false;
                 lock (gate) queue.Clear();
@@ -220,17 +221,17 @@ namespace PhoneHost
                 case "back": Back(page); break;
                 case "rotate": Rotate(page, words[1] == "landscape" ? PageOrientation.LandscapeLeft : PageOrientation.PortraitUp); break;
                 case "leave":
-                    page.NavigatedFrom(new System.Windows.Navigation.NavigationEventArgs(null, null, System.Windows.Navigation.NavigationMode.New));
+                    page.NavigatedFrom(new System.Windows.Navigation.NavigationEventArgs());
                     PhoneApplicationService.Current.RaiseDeactivated();
                     Print("Deactivated");
                     break;
                 case "return":
                     PhoneApplicationService.Current.RaiseActivated();
-                    page.NavigatedTo(new System.Windows.Navigation.NavigationEventArgs(page, Frame.CurrentSource, System.Windows.Navigation.NavigationMode.Back));
+                    page.NavigatedTo(new System.Windows.Navigation.NavigationEventArgs());
                     Print("Activated");
                     break;
                 case "close":
-                    page.NavigatedFrom(new System.Windows.Navigation.NavigationEventArgs(null, null, System.Windows.Navigation.NavigationMode.New));
+                    page.NavigatedFrom(new System.Windows.Navigation.NavigationEventArgs());
                     Close();
                     break;
                 case "show": Show(page); break;
@@ -420,22 +421,13 @@ namespace PhoneHost
         void AddTheme(bool light)
         {
             Color foreground = light ? Color.FromArgb(0xDE, 0, 0, 0) : Colors.White;
-            Color background = light ? Colors.White : Colors.Black;
             Theme["PhoneForegroundColor"] = foreground;
-            Theme["PhoneBackgroundColor"] = background;
             Theme["PhoneForegroundBrush"] = new SolidColorBrush(foreground);
-            Theme["PhoneBackgroundBrush"] = new SolidColorBrush(background);
-            Theme["PhoneContrastBackgroundBrush"] = new SolidColorBrush(foreground);
-            Theme["PhoneAccentBrush"] = new SolidColorBrush(Color.FromArgb(0xFF, 0x1B, 0xA1, 0xE2));
-            Theme["PhoneChromeBrush"] = new SolidColorBrush(light ? Color.FromArgb(0xFF, 0xDD, 0xDD, 0xDD) : Color.FromArgb(0xFF, 0x1F, 0x1F, 0x1F));
-            Theme["PhoneSubtleBrush"] = new SolidColorBrush(light ? Color.FromArgb(0x66, 0, 0, 0) : Color.FromArgb(0x99, 0xFF, 0xFF, 0xFF));
-            Theme["PhoneDisabledBrush"] = new SolidColorBrush(light ? Color.FromArgb(0x4D, 0, 0, 0) : Color.FromArgb(0x66, 0xFF, 0xFF, 0xFF));
-            foreach (string font in new[] { "Normal", "Light", "SemiLight", "SemiBold" })
-                Theme["PhoneFontFamily" + font] = new FontFamily("Segoe WP " + font);
-            double[] sizes = { 18.667, 20, 22.667, 25.333, 32, 42.667, 72, 186.667 };
-            string[] names = { "Small", "Normal", "Medium", "MediumLarge", "Large", "ExtraLarge", "ExtraExtraLarge", "Huge" };
-            for (int i = 0; i < sizes.Length; i++) Theme["PhoneFontSize" + names[i]] = sizes[i];
-            foreach (string style in new[] { "Normal", "Title1", "Title2", "Title3", "Large", "ExtraLarge", "GroupHeader", "Small", "Contrast", "Accent", "Subtle" })
+            Theme["PhoneBackgroundBrush"] = new SolidColorBrush(light ? Colors.White : Colors.Black);
+            Theme["PhoneFontFamilyNormal"] = new FontFamily("Segoe WP");
+            Theme["PhoneFontSizeNormal"] = 20.0;
+            Theme["PhoneFontSizeLarge"] = 32.0;
+            foreach (string style in new[] { "Normal", "Title1", "Title2", "Large", "Subtle" })
                 Theme["PhoneText" + style + "Style"] = new Style { TargetType = typeof(TextBlock) };
         }
 

@@ -43,7 +43,7 @@ namespace PhoneHost
             return (string)type.GetMethod("Start").Invoke(host, new object[] { uri });
         }
 
-        /// <summary>One command of HOST.md; `tile I` starts the app from pinned tile I.</summary>
+        /// <summary>One command of the README's list; `tile I` starts the app from pinned tile I.</summary>
         public string Run(string line)
         {
             string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);

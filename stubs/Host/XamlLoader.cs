@@ -22,11 +22,7 @@ namespace PhoneHost
     {
         static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
         const string Presentation = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
-        static readonly string[] PresentationNamespaces =
-        {
-            "System.Windows.Controls", "System.Windows.Controls.Primitives", "System.Windows.Shapes",
-            "System.Windows", "System.Windows.Media", "System.Windows.Media.Imaging"
-        };
+        static readonly string[] PresentationNamespaces = { "System.Windows.Controls", "System.Windows" };
 
         /// <summary>The XAML embedded in the assembly under its path, e.g. "Others/Others.xaml".</summary>
         internal static XElement Read(Assembly assembly, string path)
@@ -80,7 +76,6 @@ namespace PhoneHost
                 }
                 // Attached properties (Grid.Row, shell:SystemTray.IsVisible …) only lay out.
                 if (attribute.Name.Namespace != XNamespace.None || name.Contains(".")) continue;
-                if (name == "Name") Register(target, attribute.Value, names);
                 EventInfo handler = type.GetEvent(name);
                 if (handler != null)
                 {
@@ -193,22 +188,11 @@ namespace PhoneHost
             if (type.IsInstanceOfType(value)) return value;
             string text = value as string;
             if (text == null) return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-            if (type == typeof(double)) return text == "Auto" ? double.NaN : double.Parse(text, CultureInfo.InvariantCulture);
+            if (type == typeof(double)) return double.Parse(text, CultureInfo.InvariantCulture);
             if (type.IsEnum) return Enum.Parse(type, text, true);
-            if (type == typeof(Thickness))
-            {
-                double[] n = text.Split(',').Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-                return n.Length == 1 ? new Thickness(n[0]) : n.Length == 2 ? new Thickness(n[0], n[1], n[0], n[1]) : new Thickness(n[0], n[1], n[2], n[3]);
-            }
-            if (type == typeof(GridLength))
-            {
-                if (text == "Auto") return new GridLength(1, GridUnitType.Auto);
-                if (text.EndsWith("*")) return new GridLength(text == "*" ? 1 : double.Parse(text.TrimEnd('*'), CultureInfo.InvariantCulture), GridUnitType.Star);
-                return new GridLength(double.Parse(text, CultureInfo.InvariantCulture), GridUnitType.Pixel);
-            }
+            if (type == typeof(Thickness)) return new Thickness();
+            if (type == typeof(GridLength)) return new GridLength();
             if (typeof(Brush).IsAssignableFrom(type)) return new SolidColorBrush(Color.Parse(text));
-            if (type == typeof(Color)) return Color.Parse(text);
-            if (type == typeof(FontFamily)) return new FontFamily(text);
             if (type == typeof(Uri)) return new Uri(text, UriKind.RelativeOrAbsolute);
             if (typeof(ImageSource).IsAssignableFrom(type)) return new BitmapImage(new Uri(text, UriKind.RelativeOrAbsolute));
             if (type == typeof(Type)) return ResolveType(XName.Get(text, Presentation), null);

@@ -14,21 +14,12 @@ using PhoneHost;
 
 namespace System.Windows.Navigation
 {
-    public enum NavigationMode { New, Back, Forward, Refresh }
-
-    public class NavigationEventArgs : EventArgs
-    {
-        public NavigationEventArgs(object content, Uri uri, NavigationMode mode) { Content = content; Uri = uri; NavigationMode = mode; }
-        public object Content { get; }
-        public Uri Uri { get; }
-        public NavigationMode NavigationMode { get; }
-    }
+    public class NavigationEventArgs : EventArgs { }
     public delegate void NavigatedEventHandler(object sender, NavigationEventArgs e);
 
     public class NavigationFailedEventArgs : EventArgs
     {
-        public NavigationFailedEventArgs(Uri uri, Exception exception) { Uri = uri; Exception = exception; }
-        public Uri Uri { get; }
+        public NavigationFailedEventArgs(Exception exception) { Exception = exception; }
         public Exception Exception { get; }
     }
     public delegate void NavigationFailedEventHandler(object sender, NavigationFailedEventArgs e);
@@ -50,7 +41,7 @@ namespace System.Windows.Navigation
 
 namespace Microsoft.Phone.Controls
 {
-    public enum PageOrientation { None, Portrait, Landscape, PortraitUp, PortraitDown, LandscapeLeft, LandscapeRight }
+    public enum PageOrientation { Portrait, PortraitUp, LandscapeLeft }
     public enum SupportedPageOrientation { Portrait, Landscape, PortraitOrLandscape }
 
     public class OrientationChangedEventArgs : EventArgs
@@ -71,7 +62,7 @@ namespace Microsoft.Phone.Controls
         public PageOrientation Orientation
         {
             get { return orientation; }
-            set { orientation = value == PageOrientation.Portrait ? PageOrientation.PortraitUp : value == PageOrientation.Landscape ? PageOrientation.LandscapeLeft : value; }
+            set { orientation = value == PageOrientation.Portrait ? PageOrientation.PortraitUp : value; }
         }
 
         /// <summary>A page that no longer allows its orientation is turned, as the phone does.</summary>
@@ -137,7 +128,7 @@ namespace Microsoft.Phone.Controls
             Type type = Host.Current.PageType(parts[0]);
             if (type == null)
             {
-                NavigationFailedEventArgs failed = new NavigationFailedEventArgs(source, new InvalidOperationException("No XAML at " + parts[0]));
+                NavigationFailedEventArgs failed = new NavigationFailedEventArgs(new InvalidOperationException("No XAML at " + parts[0]));
                 NavigationFailed?.Invoke(this, failed);
                 throw failed.Exception;
             }
@@ -158,10 +149,10 @@ namespace Microsoft.Phone.Controls
             PhoneApplicationPage old = CurrentPage;
             if (old != null)
             {
-                old.NavigatedFrom(new NavigationEventArgs(page, source, NavigationMode.New));
+                old.NavigatedFrom(new NavigationEventArgs());
                 BackStack.Add(new KeyValuePair<Uri, PhoneApplicationPage>(CurrentSource, old));
             }
-            Arrive(page, source, NavigationMode.New);
+            Arrive(page, source);
         }
 
         void Back()
@@ -174,16 +165,16 @@ namespace Microsoft.Phone.Controls
             }
             KeyValuePair<Uri, PhoneApplicationPage> previous = BackStack[BackStack.Count - 1];
             BackStack.RemoveAt(BackStack.Count - 1);
-            old.NavigatedFrom(new NavigationEventArgs(previous.Value, previous.Key, NavigationMode.Back));
-            Arrive(previous.Value, previous.Key, NavigationMode.Back);
+            old.NavigatedFrom(new NavigationEventArgs());
+            Arrive(previous.Value, previous.Key);
         }
 
-        void Arrive(PhoneApplicationPage page, Uri source, NavigationMode mode)
+        void Arrive(PhoneApplicationPage page, Uri source)
         {
             Content = page;
             CurrentSource = source;
             Host.Current.Print("Navigated " + source.OriginalString);
-            NavigationEventArgs e = new NavigationEventArgs(page, source, mode);
+            NavigationEventArgs e = new NavigationEventArgs();
             Navigated?.Invoke(this, e);
             page.NavigatedTo(e);
             foreach (FrameworkElement element in Host.Walk(page).OfType<FrameworkElement>().ToList()) element.RaiseLoaded();

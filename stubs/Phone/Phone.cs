@@ -120,7 +120,7 @@ namespace Microsoft.Phone.Shell
 namespace Microsoft.Phone.Tasks
 {
     public enum TaskResult { None, OK, Cancel }
-    public enum MarketplaceContentType { Applications, Music }
+    public enum MarketplaceContentType { Applications }
 
     public class TaskEventArgs : EventArgs
     {
@@ -149,7 +149,7 @@ namespace Microsoft.Phone.Tasks
     public class EmailComposeTask : Launcher { public string To { get; set; } public string Body { get; set; } }
     public class ShareStatusTask : Launcher { public string Status { get; set; } }
     public class SearchTask : Launcher { public string SearchQuery { get; set; } }
-    public class WebBrowserTask : Launcher { public string URL { get; set; } public Uri Uri { get; set; } }
+    public class WebBrowserTask : Launcher { public string URL { get; set; } }
     public class MarketplaceDetailTask : Launcher { public MarketplaceContentType ContentType { get; set; } }
 
     /// <summary>A chooser: it answers with the value the host was given next, or Cancel.</summary>
@@ -191,7 +191,7 @@ namespace Microsoft.Phone.Marketplace
 
 namespace Microsoft.Phone.UserData
 {
-    public enum FilterKind { None, DisplayName, PhoneNumber, EmailAddress, Identifier }
+    public enum FilterKind { DisplayName }
 
     public class ContactPhoneNumber { public string PhoneNumber { get; internal set; } }
     public class ContactEmailAddress { public string EmailAddress { get; internal set; } }
@@ -218,7 +218,7 @@ namespace Microsoft.Phone.UserData
         public void SearchAsync(string filter, FilterKind filterKind, object state)
         {
             List<Contact> found = Host.Current.Contacts
-                .Where(c => filterKind == FilterKind.None || c[0].IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0)
+                .Where(c => c[0].IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0)
                 .Select(c => new Contact
                 {
                     DisplayName = c[0],
@@ -305,7 +305,7 @@ namespace Microsoft.Phone.Controls
     {
         public object Header { get; set; }
         public event RoutedEventHandler Click;
-        internal void RaiseClick() { Click?.Invoke(this, new RoutedEventArgs { OriginalSource = this }); }
+        internal void RaiseClick() { Click?.Invoke(this, new RoutedEventArgs()); }
     }
 
     /// <summary>Keeps a template's context menu on its element, so the host can open it.</summary>

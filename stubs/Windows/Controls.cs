@@ -37,7 +37,6 @@ namespace System.Windows.Controls
         public bool IsEnabled { get; set; } = true;
         public Brush Foreground { get; set; }
         public Brush Background { get; set; }
-        public Brush BorderBrush { get; set; }
         public Thickness BorderThickness { get; set; }
         public Thickness Padding { get; set; }
         public double FontSize { get; set; } = 20;
@@ -100,9 +99,6 @@ namespace System.Windows.Controls
         public string Text { get; set; } = "";
         public Brush Foreground { get; set; }
         public double FontSize { get; set; } = 20;
-        public FontFamily FontFamily { get; set; }
-        public TextWrapping TextWrapping { get; set; }
-        public Thickness Padding { get; set; }
     }
 
     public class TextBox : Control
@@ -114,7 +110,6 @@ namespace System.Windows.Controls
         public bool AcceptsReturn { get; set; }
         public TextWrapping TextWrapping { get; set; }
         public object InputScope { get; set; }
-        public int SelectionLength { get; set; }
 
         public string Text
         {
@@ -132,14 +127,10 @@ namespace System.Windows.Controls
         public int SelectionStart
         {
             get { return selectionStart; }
-            set { selectionStart = Math.Max(0, Math.Min(value, text.Length)); SelectionLength = 0; }
+            set { selectionStart = Math.Max(0, Math.Min(value, text.Length)); }
         }
 
-        public void SelectAll()
-        {
-            selectionStart = 0;
-            SelectionLength = text.Length;
-        }
+        public void SelectAll() { selectionStart = 0; }
     }
 
     [ContentProperty("Children")]
@@ -172,9 +163,6 @@ namespace System.Windows.Controls
             set { child = value; Adopt(value); }
         }
         public Brush Background { get; set; }
-        public Brush BorderBrush { get; set; }
-        public Thickness BorderThickness { get; set; }
-        public Thickness Padding { get; set; }
         internal override IEnumerable<UIElement> VisualChildren
         {
             get { if (child != null) yield return child; }
@@ -183,8 +171,7 @@ namespace System.Windows.Controls
 
     public class ScrollViewer : ContentControl
     {
-        public double VerticalOffset { get; private set; }
-        public void ScrollToVerticalOffset(double offset) { VerticalOffset = offset; }
+        public void ScrollToVerticalOffset(double offset) { }
     }
 
     public class Image : FrameworkElement
@@ -295,7 +282,7 @@ namespace System.Windows.Controls.Primitives
 
         /// <summary>What a tap does; the host calls it for a tap on an enabled button.</summary>
         internal virtual void OnClick() { RaiseClick(); }
-        internal void RaiseClick() { Click?.Invoke(this, new RoutedEventArgs { OriginalSource = this }); }
+        internal void RaiseClick() { Click?.Invoke(this, new RoutedEventArgs()); }
     }
 
     public class ToggleButton : ButtonBase
@@ -314,9 +301,9 @@ namespace System.Windows.Controls.Primitives
                 if (value == true)
                 {
                     OnChecked();
-                    Checked?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+                    Checked?.Invoke(this, new RoutedEventArgs());
                 }
-                else Unchecked?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+                else Unchecked?.Invoke(this, new RoutedEventArgs());
             }
         }
 
@@ -343,7 +330,7 @@ namespace System.Windows.Controls.Primitives
             {
                 double old = this.value;
                 this.value = Math.Max(Minimum, Math.Min(Maximum, value));
-                if (old != this.value) ValueChanged?.Invoke(this, new RoutedPropertyChangedEventArgs<double>(old, this.value));
+                if (old != this.value) ValueChanged?.Invoke(this, new RoutedPropertyChangedEventArgs<double>(this.value));
             }
         }
     }

@@ -7,7 +7,7 @@ using System.Windows.Media.Animation;
 
 namespace System.Windows.Media
 {
-    public enum Stretch { None, Fill, Uniform, UniformToFill }
+    public enum Stretch { Fill }
 
     public struct Color
     {
@@ -23,13 +23,12 @@ namespace System.Windows.Media
 
         public override string ToString() { return "#" + A.ToString("X2") + R.ToString("X2") + G.ToString("X2") + B.ToString("X2"); }
 
-        /// <summary>"#AARRGGBB", "#RRGGBB" or one of the named colours.</summary>
+        /// <summary>"#AARRGGBB" or one of the named colours.</summary>
         internal static Color Parse(string text)
         {
             if (text.StartsWith("#"))
             {
-                string hex = text.Length == 7 ? "FF" + text.Substring(1) : text.Substring(1);
-                uint value = uint.Parse(hex, NumberStyles.HexNumber);
+                uint value = uint.Parse(text.Substring(1), NumberStyles.HexNumber);
                 return FromArgb((byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value);
             }
             return (Color)typeof(Colors).GetProperty(text).GetValue(null);
@@ -47,7 +46,6 @@ namespace System.Windows.Media
 
     public class SolidColorBrush : Brush
     {
-        public SolidColorBrush() { }
         public SolidColorBrush(Color color) { Color = color; }
         public Color Color { get; set; }
         public override string ToString() { return Color.ToString(); }
@@ -55,8 +53,7 @@ namespace System.Windows.Media
 
     public class FontFamily
     {
-        public FontFamily(string familyName) { Source = familyName; }
-        public string Source { get; }
+        public FontFamily(string familyName) { }
     }
 
     public class ImageSource { }
@@ -77,9 +74,7 @@ namespace System.Windows.Media.Imaging
 
     public class BitmapImage : BitmapSource
     {
-        public BitmapImage() { }
-        public BitmapImage(Uri uriSource) { UriSource = uriSource; }
-        public Uri UriSource { get; set; }
+        public BitmapImage(Uri uriSource) { }
     }
 
     public class WriteableBitmap : BitmapSource { }

@@ -20,30 +20,18 @@ namespace System.Windows
     public enum HorizontalAlignment { Left, Center, Right, Stretch }
     public enum VerticalAlignment { Top, Center, Bottom, Stretch }
     public enum TextWrapping { NoWrap, Wrap }
-    public enum GridUnitType { Auto, Pixel, Star }
     public enum MessageBoxButton { OK, OKCancel }
-    public enum MessageBoxResult { None, OK, Cancel, Yes, No }
+    public enum MessageBoxResult { None, OK, Cancel }
 
+    /// <summary>Nothing is laid out, so a thickness keeps no sides.</summary>
     public struct Thickness
     {
-        public Thickness(double uniform) : this(uniform, uniform, uniform, uniform) { }
-        public Thickness(double left, double top, double right, double bottom)
-        {
-            Left = left; Top = top; Right = right; Bottom = bottom;
-        }
-        public double Left { get; set; }
-        public double Top { get; set; }
-        public double Right { get; set; }
-        public double Bottom { get; set; }
-        public override string ToString() { return Left + "," + Top + "," + Right + "," + Bottom; }
+        public Thickness(double uniform) { }
+        public Thickness(double left, double top, double right, double bottom) { }
     }
 
-    public struct GridLength
-    {
-        public GridLength(double value, GridUnitType type) { Value = value; GridUnitType = type; }
-        public double Value { get; }
-        public GridUnitType GridUnitType { get; }
-    }
+    /// <summary>Nothing is laid out, so a row's or column's size keeps no value.</summary>
+    public struct GridLength { }
 
     public struct Duration
     {
@@ -54,20 +42,15 @@ namespace System.Windows
 
     public class PropertyPath
     {
-        public PropertyPath(string path) { Path = path; }
-        public string Path { get; }
+        public PropertyPath(string path) { }
     }
 
-    public class RoutedEventArgs : EventArgs
-    {
-        public object OriginalSource { get; internal set; }
-    }
+    public class RoutedEventArgs : EventArgs { }
     public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
 
     public class RoutedPropertyChangedEventArgs<T> : RoutedEventArgs
     {
-        public RoutedPropertyChangedEventArgs(T oldValue, T newValue) { OldValue = oldValue; NewValue = newValue; }
-        public T OldValue { get; }
+        public RoutedPropertyChangedEventArgs(T newValue) { NewValue = newValue; }
         public T NewValue { get; }
     }
     public delegate void RoutedPropertyChangedEventHandler<T>(object sender, RoutedPropertyChangedEventArgs<T> e);
@@ -98,8 +81,8 @@ namespace System.Windows
         /// <summary>The children that are on screen; a pivot shows only its selected item.</summary>
         internal virtual IEnumerable<UIElement> ShownChildren { get { return VisualChildren; } }
 
-        internal void RaiseGotFocus() { GotFocus?.Invoke(this, new RoutedEventArgs { OriginalSource = this }); }
-        internal void RaiseLostFocus() { LostFocus?.Invoke(this, new RoutedEventArgs { OriginalSource = this }); }
+        internal void RaiseGotFocus() { GotFocus?.Invoke(this, new RoutedEventArgs()); }
+        internal void RaiseLostFocus() { LostFocus?.Invoke(this, new RoutedEventArgs()); }
         internal void RaiseMouseEnter() { MouseEnter?.Invoke(this, new MouseEventArgs()); }
         internal void RaiseMouseLeave() { MouseLeave?.Invoke(this, new MouseEventArgs()); }
         internal void RaiseLostMouseCapture() { LostMouseCapture?.Invoke(this, new MouseEventArgs()); }
@@ -123,10 +106,10 @@ namespace System.Windows
         public HorizontalAlignment HorizontalAlignment { get; set; } = HorizontalAlignment.Stretch;
         public VerticalAlignment VerticalAlignment { get; set; } = VerticalAlignment.Stretch;
         public Style Style { get; set; }
-        public ResourceDictionary Resources { get; set; } = new ResourceDictionary();
         public DependencyObject Parent { get; internal set; }
         public event RoutedEventHandler Loaded;
-        public event SizeChangedEventHandler SizeChanged;
+        /// <summary>Nothing is laid out, so no size changes and the handlers are not kept.</summary>
+        public event SizeChangedEventHandler SizeChanged { add { } remove { } }
 
         /// <summary>Inherited from the parent unless set here; setting it refreshes the bindings below.</summary>
         public object DataContext
@@ -183,10 +166,8 @@ namespace System.Windows
 
         internal void RaiseLoaded()
         {
-            Loaded?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+            Loaded?.Invoke(this, new RoutedEventArgs());
         }
-
-        internal void RaiseSizeChanged() { SizeChanged?.Invoke(this, new SizeChangedEventArgs()); }
 
         /// <summary>Makes this element the parent of a child that is added below it.</summary>
         internal void Adopt(object child)
@@ -238,8 +219,6 @@ namespace System.Windows
 
     public class ApplicationUnhandledExceptionEventArgs : EventArgs
     {
-        public ApplicationUnhandledExceptionEventArgs(Exception ex, bool handled) { ExceptionObject = ex; Handled = handled; }
-        public Exception ExceptionObject { get; set; }
         public bool Handled { get; set; }
     }
 
@@ -269,12 +248,12 @@ namespace System.Windows
         public static StreamResourceInfo GetResourceStream(Uri uriResource)
         {
             string path = PhoneHost.Host.AppFile(uriResource.OriginalString);
-            return File.Exists(path) ? new StreamResourceInfo(File.OpenRead(path), null) : null;
+            return File.Exists(path) ? new StreamResourceInfo(File.OpenRead(path)) : null;
         }
 
-        internal bool RaiseUnhandledException(Exception ex)
+        internal bool RaiseUnhandledException()
         {
-            ApplicationUnhandledExceptionEventArgs args = new ApplicationUnhandledExceptionEventArgs(ex, false);
+            ApplicationUnhandledExceptionEventArgs args = new ApplicationUnhandledExceptionEventArgs();
             UnhandledException?.Invoke(this, args);
             return args.Handled;
         }
@@ -334,9 +313,8 @@ namespace System.Windows.Resources
 {
     public class StreamResourceInfo
     {
-        public StreamResourceInfo(Stream stream, string contentType) { Stream = stream; ContentType = contentType; }
+        public StreamResourceInfo(Stream stream) { Stream = stream; }
         public Stream Stream { get; }
-        public string ContentType { get; }
     }
 }
 
@@ -344,10 +322,7 @@ namespace System.Windows.Input
 {
     public class MouseEventArgs : RoutedEventArgs { }
     public delegate void MouseEventHandler(object sender, MouseEventArgs e);
-    public class GestureEventArgs : RoutedEventArgs
-    {
-        public bool Handled { get; set; }
-    }
+    public class GestureEventArgs : RoutedEventArgs { }
 }
 
 namespace System.Windows.Data
@@ -367,7 +342,6 @@ namespace System.Windows.Threading
         internal static readonly Dispatcher Current = new Dispatcher();
 
         public void BeginInvoke(Action a) { PhoneHost.Host.Current.Post(a); }
-        public void BeginInvoke(Delegate d, params object[] args) { PhoneHost.Host.Current.Post(() => d.DynamicInvoke(args)); }
     }
 
     /// <summary>Ticks on the host's clock, which moves only when the host lets time pass.</summary>

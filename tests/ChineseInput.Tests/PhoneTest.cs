@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ChineseInput.Tests
 {
-    /// <summary>A phone with empty storage, driven by the commands of HOST.md.</summary>
+    /// <summary>A phone with empty storage, driven by the commands listed in the README.</summary>
     public abstract class PhoneTest : IDisposable
     {
         readonly string directory = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
