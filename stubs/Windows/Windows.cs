@@ -352,11 +352,12 @@ namespace System.Windows.Threading
         public bool IsEnabled { get; private set; }
         public event EventHandler Tick;
 
+        /// <summary>Starts the interval anew; a timer already running still ticks once per interval.</summary>
         public void Start()
         {
             IsEnabled = true;
             Due = PhoneHost.Host.Current.Now + (long)Interval.TotalMilliseconds;
-            PhoneHost.Host.Current.Timers.Add(this);
+            if (!PhoneHost.Host.Current.Timers.Contains(this)) PhoneHost.Host.Current.Timers.Add(this);
         }
 
         public void Stop()
