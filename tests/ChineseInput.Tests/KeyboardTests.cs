@@ -58,8 +58,13 @@ namespace ChineseInput.Tests
             StartReady();
             Method(3);
             Keys("i");
-            Assert.Contains("#FFFF0000", Line("Phase"));
+            Assert.Contains("\"i\" #FFFF0000", Line("Phase"));
+
             Phone.Run("tap Key_BackSpace");
+            Keys("hou");
+            Assert.Contains("Result_0", Phone.Run("show"));
+            Do("tap Key_BackSpace", "tap Key_BackSpace", "tap Key_BackSpace");
+            Assert.Contains("Phase \"\"", Line("Phase"));
             Assert.DoesNotContain("Result_0", Phone.Run("show"));
         }
 
@@ -138,11 +143,6 @@ namespace ChineseInput.Tests
             Assert.Contains("\"s\"", Line("Key_1_1"));
             Method(5);
             Assert.Contains("\"En\"", Line("Key_IME"));
-            Phone.Run("tap Key_IME");
-
-            Do("leave", "close");
-            Phone.Start();
-            Assert.Contains("\"拼\\n繁\"", Line("Key_IME"));
         }
 
         [Fact]

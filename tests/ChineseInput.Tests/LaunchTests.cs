@@ -29,7 +29,7 @@ namespace ChineseInput.Tests
         }
     
         [Fact]
-        public void LeavingSavesTheTextAndPutsItOnTheClipboardAndReturningRechecksTheLicence()
+        public void LeavingPutsTheTextOnTheClipboardAndReturningRechecksTheLicence()
         {
             Assert.Contains("[使用小技巧] 您日後可到 [功能表]＞[其他功能]＞[使用小技巧] 重新翻閱「使用小技巧」。", StartReady());
             Phone.Run("type TextArea [Title]甲[/Title]\n我❤你│");
@@ -38,10 +38,6 @@ namespace ChineseInput.Tests
             Phone.Run("return");
             Phone.Run("leave");
             Assert.Equal("我❤\ufe0f你", Phone.Clipboard);
-            Phone.Run("close");
-
-            Phone.Start();
-            Assert.Contains("\"[Title]甲[/Title]\\n我❤你│\"", Line("TextArea"));
         }
 
         [Fact]

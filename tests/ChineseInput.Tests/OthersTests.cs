@@ -87,9 +87,7 @@ namespace ChineseInput.Tests
             Phone.Run("type Code_TextBox ABCD-1234");
             Assert.Contains("[禮物碼] 此禮物碼無效或已被使用。", Phone.Run("tap Activate_Btn"));
 
-            Do("back", "back");
-            Assert.Contains("[試用限制]", Phone.Run("bar 發佈到社交網站"));
-            Do("leave", "return", "bar 其他功能");
+            Do("back", "back", "leave", "return", "bar 其他功能");
             Assert.Contains("BuyThisApp_Btn", Phone.Run("show"));
         }
 
@@ -100,6 +98,7 @@ namespace ChineseInput.Tests
             StartReady();
             Phone.Run("bar 其他功能");
             string shown = Phone.Run("show");
+            Assert.Contains("Page /Others/Others.xaml", shown);
             Assert.DoesNotContain("BuyThisApp_Btn", shown);
             Assert.DoesNotContain("Gift_Btn", shown);
         }
@@ -140,7 +139,7 @@ namespace ChineseInput.Tests
         public void AboutShowsNameAndVersion()
         {
             StartReady();
-            Assert.Contains("[關於] 中文輸入法+\\n版本", Phone.Run("bar 關於"));
+            Assert.Matches(@"\[關於\] 中文輸入法\+\\n版本 \d+\.\d+\.\d+\.\d+ ", Phone.Run("bar 關於"));
         }
     }
 }

@@ -9,8 +9,9 @@ namespace ChineseInput.Tests
         {
             StartReady();
             Keys("hi");
-            Assert.Contains("[試用限制]", Phone.Run("bar 發佈到社交網站"));
-            Assert.DoesNotContain("ShareStatusTask", Phone.Run("bar 發佈到社交網站"));
+            string trial = Phone.Run("bar 發佈到社交網站");
+            Assert.Contains("[試用限制]", trial);
+            Assert.DoesNotContain("ShareStatusTask", trial);
 
             Phone.SetTrial(false);
             Do("leave", "return");
@@ -72,9 +73,9 @@ namespace ChineseInput.Tests
             Phone.Run("bar 簡體轉繁體");
             Assert.Contains("\"漢語的書│\"", Line("TextArea"));
 
-            Phone.Run("type TextArea │");
-            Phone.Run("bar 繁體轉簡體");
-            Assert.Contains("\"│\"", Line("TextArea"));
+            // Text of spaces only is not sent: the caret stays before the space.
+            Do("type TextArea │", "tap Key_Space", "bar 2", "bar 繁體轉簡體");
+            Assert.Contains("\"│ \"", Line("TextArea"));
             Assert.DoesNotContain("LoadingBar", Phone.Run("show"));
         }
     }
