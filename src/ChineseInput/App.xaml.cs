@@ -100,8 +100,9 @@ namespace ChineseInput
             if (TextArea_Text.StartsWith("[Title]") && TextArea_Text.IndexOf("[/Title]") > 0)
             {
                 // The +9 skips the 8-character "[/Title]" tag plus one more character. With the
-                // tag at index 10, the copied text starts at index 19.
-                TextArea_Text = TextArea_Text.Substring(TextArea_Text.IndexOf("[/Title]") + 9, TextArea_Text.Length - (TextArea_Text.IndexOf("[/Title]") + 9));
+                // tag at index 10, the copied text starts at index 19, or is empty when nothing
+                // follows the tag.
+                TextArea_Text = TextArea_Text.Substring(Math.Min(TextArea_Text.IndexOf("[/Title]") + 9, TextArea_Text.Length));
             }
             // Trial users get a purchase notice on the clipboard instead of their text. Full users
             // get the text with "│" removed and the replacements from the WhatsApp emoji file
@@ -118,7 +119,7 @@ namespace ChineseInput
             Database.UpdateRecord("Temp.fdb", 0, "Value", TextArea_Text);
             if (TextArea_Text.StartsWith("[Title]") && TextArea_Text.IndexOf("[/Title]") > 0)
             {
-                TextArea_Text = TextArea_Text.Substring(TextArea_Text.IndexOf("[/Title]") + 9, TextArea_Text.Length - (TextArea_Text.IndexOf("[/Title]") + 9));
+                TextArea_Text = TextArea_Text.Substring(Math.Min(TextArea_Text.IndexOf("[/Title]") + 9, TextArea_Text.Length));
             }
             if (isTrial) Clipboard.SetText("[筆劃輸入法+] 試用版不支援文字複製，請購買程式以解除限制。");
             else Clipboard.SetText(Class.Replace.ReplaceByTargetFile(TextArea_Text.Replace("│", ""), @"Data/Emoji/WhatsApp_All.txt"));

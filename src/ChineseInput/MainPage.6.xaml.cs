@@ -208,10 +208,10 @@ namespace ChineseInput
                 string ShareMsg = TextArea.Text;
                 if (ShareMsg.StartsWith("[Title]") && ShareMsg.IndexOf("[/Title]") > 0)
                 {
-                    // The start skips the 8-character closing tag plus one more character, so at
-                    // least one character must follow the tag. For "[Title]Hi[/Title]\nBody",
-                    // IndexOf gives 9, the start is 18 and the result is "Body".
-                    ShareMsg = ShareMsg.Substring(ShareMsg.IndexOf("[/Title]") + 9, ShareMsg.Length - (ShareMsg.IndexOf("[/Title]") + 9));
+                    // The start skips the 8-character closing tag plus one more character. For
+                    // "[Title]Hi[/Title]\nBody", IndexOf gives 9, the start is 18 and the result is
+                    // "Body"; with nothing after the tag the result is empty.
+                    ShareMsg = ShareMsg.Substring(Math.Min(ShareMsg.IndexOf("[/Title]") + 9, ShareMsg.Length));
                 }
                 ShareStatusTask shareStatus = new ShareStatusTask
                 {
@@ -558,6 +558,13 @@ namespace ChineseInput
         {
             LoadingBar.Visibility = Visibility.Collapsed;
 
+            // A failed request leaves the text as it was.
+            if (e.Error != null)
+            {
+                MessageBox.Show("未能完成轉換，請稍後再試。", "未能連接到伺服器", MessageBoxButton.OK);
+                return;
+            }
+
             // The whole text is replaced, so any edits made while waiting for the reply are lost.
             TextArea.Text = e.Result;
 
@@ -630,12 +637,13 @@ namespace ChineseInput
             if (TextArea.Text.Contains("│"))
             {
                 int SS = TextArea.SelectionStart;
+                int Mark = TextArea.Text.IndexOf("│");
                 // Removing the marker shortens the text by one, so a caret past it moves back one:
-                // "ab│c" with SelectionStart 3 becomes "abc" with 2. A start of 0 or 1 is kept as
-                // it is.
+                // "ab│c" with SelectionStart 3 becomes "abc" with 2, and "│abc" with 1 becomes
+                // "abc" with 0. A caret before the marker is kept as it is.
                 TextArea.Text = TextArea.Text.Replace("│", "");
                 //處理浮標,如果浮標在最前.
-                if (SS > 1) SS--;
+                if (SS > Mark) SS--;
                 TextArea.SelectionStart = SS;
             }
         }

@@ -39,9 +39,10 @@ namespace ChineseInput
                     for (int j = i; j < Assoc.Length; j++)
                     {
                         // Width already includes the word under test when the limit is checked, so
-                        // the word that overflows is not placed on this row.
+                        // the word that overflows is not placed on this row, unless it is the row's
+                        // first word and so stands on a row of its own.
                         Width = Width + 30 + 27 * Assoc[j].Length;
-                        if (Width > 420)
+                        if (Width > 420 && j > i)
                         {
                             // Every finished row is followed by a 2-pixel separator line.
                             this.ResultsExt.Children.Add(Panel);
@@ -107,7 +108,7 @@ namespace ChineseInput
                     for (int j = i; j < Assoc.Length; j++)
                     {
                         Width = Width + 30 + 27 * Assoc[j].Length;
-                        if (Width > 600)
+                        if (Width > 600 && j > i)
                         {
                             this.ResultsExt.Children.Add(Panel);
                             Rectangle r = new Rectangle();

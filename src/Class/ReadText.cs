@@ -19,9 +19,12 @@ namespace ChineseInput.Class
 
                 // A missing resource gives a null stream, and the catch below turns that into the
                 // message and the null result.
-                string[] temparray = new StreamReader(Application.GetResourceStream(new System.Uri(Textfile_Path, UriKind.Relative)).Stream).ReadToEnd().Replace("\r", "").Split(delimiterChars);
-                
-                return temparray;
+                using (StreamReader tempreader = new StreamReader(Application.GetResourceStream(new System.Uri(Textfile_Path, UriKind.Relative)).Stream))
+                {
+                    string[] temparray = tempreader.ReadToEnd().Replace("\r", "").Split(delimiterChars);
+
+                    return temparray;
+                }
             }
             catch
             {
@@ -37,18 +40,20 @@ namespace ChineseInput.Class
         /// </summary>
         public static string[,] To2DArray(string Textfile_Path, int FieldCount)
         {
-            StreamReader tempreader = new StreamReader(Application.GetResourceStream(new System.Uri(Textfile_Path, UriKind.Relative)).Stream);
-            string[,] temparray = null;
-            string[] tempstring = null;
+            using (StreamReader tempreader = new StreamReader(Application.GetResourceStream(new System.Uri(Textfile_Path, UriKind.Relative)).Stream))
+            {
+                string[,] temparray = null;
+                string[] tempstring = null;
 
-            tempreader.BaseStream.Seek(0, SeekOrigin.Begin);
-            tempstring = tempreader.ReadToEnd().Replace("\r", "").Split('\n');
-            temparray = new string[tempstring.Length, FieldCount];
+                tempreader.BaseStream.Seek(0, SeekOrigin.Begin);
+                tempstring = tempreader.ReadToEnd().Replace("\r", "").Split('\n');
+                temparray = new string[tempstring.Length, FieldCount];
 
-            for (int i = 0; i <= tempstring.Length - 1; i++)
-                for (int j = 0; j <= FieldCount - 1; j++)
-                    temparray[i, j] = tempstring[i].Split(',')[j];
-            return temparray;
+                for (int i = 0; i <= tempstring.Length - 1; i++)
+                    for (int j = 0; j <= FieldCount - 1; j++)
+                        temparray[i, j] = tempstring[i].Split(',')[j];
+                return temparray;
+            }
         }
     }
 

@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace ChineseInput.Tests
@@ -17,6 +18,8 @@ namespace ChineseInput.Tests
             Do("leave", "return");
             Phone.Run("type TextArea [Title]筆記[/Title]\nhi│");
             Assert.Contains("Task ShareStatusTask Status=\"hi\"", Phone.Run("bar 發佈到社交網站"));
+            Phone.Run("type TextArea [Title]筆記[/Title]");
+            Assert.Contains("Task ShareStatusTask Status=\"\"", Phone.Run("bar 發佈到社交網站"));
         }
 
         [Fact]
@@ -71,6 +74,13 @@ namespace ChineseInput.Tests
             Phone.Run("bar 繁體轉簡體");
             Assert.Contains("\"汉语的书│\"", Line("TextArea"));
             Phone.Run("bar 簡體轉繁體");
+            Assert.Contains("\"漢語的書│\"", Line("TextArea"));
+
+            // A failed request says so and leaves the text as it was.
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", "");
+            try { Assert.Contains("[未能連接到伺服器]", Phone.Run("bar 繁體轉簡體")); }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
             Assert.Contains("\"漢語的書│\"", Line("TextArea"));
 
             // Text of spaces only is not sent: the caret stays before the space.
