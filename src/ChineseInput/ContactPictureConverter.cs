@@ -24,7 +24,7 @@ namespace ChineseInput
             Stream stream = contact.GetPicture();
             if (null != stream)
             {
-                return PictureDecoder.DecodeJpeg(stream);
+                using (stream) return PictureDecoder.DecodeJpeg(stream);
             }
             else
                 return null;

@@ -15,9 +15,9 @@ namespace ChineseInput
     {
 
         /// <summary>
-        /// Any exception from Open is taken to mean the file must be created. The new file gets
-        /// four rows with IDs 0 to 3 (sound, vibrate, simple mode, default search), which are the
-        /// keys callers pass to GetData and UpdateRecord. Sound starts on and the others off.
+        /// Only a missing file is created; any other failure to open is left to the caller. The new
+        /// file gets four rows with IDs 0 to 3 (sound, vibrate, simple mode, default search), which
+        /// are the keys callers pass to GetData and UpdateRecord. Sound starts on and the others off.
         /// </summary>
         public static void Setting_DB()
         {
@@ -26,7 +26,7 @@ namespace ChineseInput
             {
                 db.Open("Setting.fdb");
             }
-            catch
+            catch (FileNotFoundException)
             {
                 List<Field> fieldlist = new List<Field>(20);
 
@@ -89,7 +89,7 @@ namespace ChineseInput
             {
                 db.Open("Temp.fdb");
             }
-            catch
+            catch (FileNotFoundException)
             {
                 List<Field> fieldlist = new List<Field>(20);
 
@@ -140,8 +140,14 @@ namespace ChineseInput
             db.Open(Database);
             FieldValues fieldvalues = new FieldValues();
             fieldvalues.Add(FieldName, Data);
-            db.UpdateRecordByKey(ID, fieldvalues);
-            db.Close();
+            try
+            {
+                db.UpdateRecordByKey(ID, fieldvalues);
+            }
+            finally
+            {
+                db.Close();
+            }
         }
         public static void DeleteRecordByKey(string Database, int ID)
         {

@@ -62,7 +62,10 @@ namespace ChineseInput
                 NoNotes.Visibility = Visibility.Collapsed;
             }
             else
+            {
+                Notes_ListBox.ItemsSource = null;
                 NoNotes.Visibility = Visibility.Visible;
+            }
         }
 
         /// <summary>
@@ -149,7 +152,7 @@ namespace ChineseInput
                 Load_Notes();
 
                 var tile = Microsoft.Phone.Shell.ShellTile.ActiveTiles
-                    .FirstOrDefault(x => ((ShellTile)x).NavigationUri.ToString().Contains("/OpenText.xaml?ID=" + ID_No.ToString()));
+                    .FirstOrDefault(x => ((ShellTile)x).NavigationUri.ToString().EndsWith("/OpenText.xaml?ID=" + ID_No.ToString()));
                 if (tile != null)
                 {
                     tile.Delete();
@@ -168,7 +171,7 @@ namespace ChineseInput
             // An existing tile is deleted and recreated rather than kept, so the tile takes the
             // note's current name and content. FileName serves as both the front and back title.
             Microsoft.Phone.Shell.ShellTile tile = Microsoft.Phone.Shell.ShellTile.ActiveTiles
-                    .FirstOrDefault(x => ((ShellTile)x).NavigationUri.ToString().Contains("/OpenText.xaml?ID=" + ID_No.ToString()));
+                    .FirstOrDefault(x => ((ShellTile)x).NavigationUri.ToString().EndsWith("/OpenText.xaml?ID=" + ID_No.ToString()));
             if (tile == null)
             {
                 Microsoft.Phone.Shell.StandardTileData TileData = new Microsoft.Phone.Shell.StandardTileData
@@ -202,17 +205,17 @@ namespace ChineseInput
         private void SendSMS_Click(object sender, EventArgs e)
         {
             Class.Effects.Vibrate();
-            // The Tag is bound to the note's Content, so the message body is carried in the Msg
-            // query value.
+            // The Tag is bound to the note's Content, so the message body is carried, escaped, in
+            // the Msg query value.
             string LinkText = (string)((MenuItem)sender).Tag;
-            NavigationService.Navigate(new Uri("/SelectContact/SelectContact.xaml?type=SMS&Msg=" + LinkText, UriKind.Relative));
+            NavigationService.Navigate(new Uri("/SelectContact/SelectContact.xaml?type=SMS&Msg=" + Uri.EscapeDataString(LinkText), UriKind.Relative));
         }
 
         private void SendEmail_Click(object sender, EventArgs e)
         {
             Class.Effects.Vibrate();
             string LinkText = (string)((MenuItem)sender).Tag;
-            NavigationService.Navigate(new Uri("/SelectContact/SelectContact.xaml?type=Email&Msg=" + LinkText, UriKind.Relative));
+            NavigationService.Navigate(new Uri("/SelectContact/SelectContact.xaml?type=Email&Msg=" + Uri.EscapeDataString(LinkText), UriKind.Relative));
         }
     }
 }

@@ -20,11 +20,11 @@ namespace ChineseInput
 			FileDbNs.FileDb DB=new FileDbNs.FileDb();
 				try
 				{
-					// An exception from Open is taken to mean the file does not exist yet, so the
-					// catch defines the schema and creates it.
+					// A missing file is created with its schema; any other failure to open is
+					// left to the caller, so the saved notes are never overwritten.
 					DB.Open("Notes.fdb");
 				}
-				catch
+				catch (FileNotFoundException)
 				{
 					List<FileDbNs.Field> Fields=new List<FileDbNs.Field>(20);
 
@@ -74,9 +74,10 @@ namespace ChineseInput
 			{
 		
 				// "[Title]" is 7 characters and "[/Title]" plus its newline is 9, so
-				// "[Title]a[/Title]\nb" gives name "a" and text "b".
+				// "[Title]a[/Title]\nb" gives name "a" and text "b", and "[Title]a[/Title]" an
+				// empty text.
 				FileName.Text = Readstring.Substring(7, Readstring.IndexOf("[/Title]") - 7);
-				TextArea.Text = Readstring.Substring(Readstring.IndexOf("[/Title]") + 9, Readstring.Length - (Readstring.IndexOf("[/Title]") + 9));
+				TextArea.Text = Readstring.Substring(Math.Min(Readstring.IndexOf("[/Title]") + 9, Readstring.Length));
 			}
 		}
 

@@ -90,8 +90,9 @@ namespace ChineseInput
         #region Database
 
         /// <summary>
-        /// Opening the file is tried first, and any failure is taken to mean the file does not
-        /// exist yet. The file is then created with one default row per setting.
+        /// Opening the file is tried first; a missing file is then created with one default row
+        /// per setting. Any other failure to open is left to the caller, so the stored settings
+        /// are never overwritten.
         /// </summary>
         public static void Setting_DB()
         {
@@ -100,7 +101,7 @@ namespace ChineseInput
             {
                 db.Open("Setting.fdb");
             }
-            catch
+            catch (System.IO.FileNotFoundException)
             {
                 List<FileDbNs.Field> fields = new List<FileDbNs.Field>(20);
                 // ID is the record key used by every GetData and UpdateRecord call in this class.

@@ -8,6 +8,7 @@ namespace ChineseInput.Tests
         [Fact]
         public void NotesAreSavedListedOpenedDeletedPinnedSentAndStartedFromATile()
         {
+            Phone.SetTrial(false);
             StartReady();
             Keys("one");
             Do("bar 其他功能", "tap SaveNote_Btn", "type FileName");
@@ -20,14 +21,15 @@ namespace ChineseInput.Tests
             Assert.Contains("Navigated /MainPage.xaml", saved);
             Assert.Contains("\"[Title]甲[/Title]\\none│\"", Line("TextArea"));
 
-            Do("bar 其他功能", "tap SaveNote_Btn", "type FileName 乙", "type TextArea two", "bar 0");
+            Do("bar 其他功能", "tap SaveNote_Btn", "type FileName 乙", "type TextArea two&2", "bar 0");
             Do("bar 其他功能", "tap OpenNote_Btn");
             string list = Phone.Run("show");
             Assert.True(list.IndexOf("\"乙\"") < list.IndexOf("\"甲\""));
 
             Assert.Contains("Tile pinned /OpenText.xaml?ID=0 \"甲\"", Phone.Run("menu Notes_ListBox 1 釘選到開始畫面"));
-            Assert.Contains("Navigated /SelectContact/SelectContact.xaml?type=SMS&Msg=two", Phone.Run("menu Notes_ListBox 0 以簡訊傳送"));
-            Phone.Run("back");
+            Phone.Run("menu Notes_ListBox 0 以簡訊傳送");
+            Assert.Contains("Task SmsComposeTask Body=\"two&2\"", Phone.Run("bar 1"));
+            Do("leave", "return", "back");
             Do("answer Cancel", "menu Notes_ListBox 0 刪除筆記", "answer OK");
             Assert.Contains("\"乙\"", Phone.Run("show"));
             Phone.Run("menu Notes_ListBox 0 刪除筆記");
@@ -42,6 +44,10 @@ namespace ChineseInput.Tests
             Assert.Contains("Navigated /OpenText.xaml?ID=0", started);
             Assert.Contains("[開啟筆記]", started);
             Assert.Contains("\"[Title]甲[/Title]\\none│\"", Line("TextArea"));
+
+            // Deleting the last note empties the list.
+            Do("bar 其他功能", "tap OpenNote_Btn", "menu Notes_ListBox 0 刪除筆記");
+            Assert.DoesNotContain("\"甲\"", Phone.Run("show"));
         }
 
         [Fact]
@@ -62,6 +68,10 @@ namespace ChineseInput.Tests
 
             Do("back", "bar 設定", "tap 搜尋", "pick DefaultSearch_ListPicker 5", "back", "bar 其他功能");
             Assert.Contains("Task WebBrowserTask URL=\"https%3A%2F%2Fwww.baidu.com%2Fs%3Fwd%3Dhi\"", Phone.Run("tap Search_Btn"));
+
+            // A title block with nothing after it searches for no text.
+            Do("back", "type TextArea [Title]筆記[/Title]", "bar 其他功能");
+            Assert.Contains("Task WebBrowserTask URL=\"https%3A%2F%2Fwww.baidu.com%2Fs%3Fwd%3D\"", Phone.Run("tap Search_Btn"));
         }
 
         [Fact]

@@ -102,15 +102,15 @@ namespace ChineseInput
                 string temptext = Database.GetData("Temp.fdb", 0, "Value").ToString();
                 // Drops a leading title block and one separator after it. For example,
                 // "[Title]Ab[/Title]\nHi" has the closing tag at 9, so the text starts at 9 + 9 =
-                // 18 and gives "Hi". At least one character must follow the closing tag.
+                // 18 and gives "Hi". A title block with nothing after it leaves no text.
                 if (temptext.StartsWith("[Title]") && temptext.IndexOf("[/Title]") > 0)
-                    temptext = temptext.Substring(temptext.IndexOf("[/Title]") + 9, temptext.Length - (temptext.IndexOf("[/Title]") + 9));
+                    temptext = temptext.Substring(Math.Min(temptext.IndexOf("[/Title]") + 9, temptext.Length));
 
                 // 0 opens the in-app search picker, 1 opens the phone search task, and any other
                 // value opens the browser. Every branch removes the │ character from the query.
                 if (Setting.DefaultIndex == 0)
                 {
-                    this.NavigationService.Navigate(new Uri("/SelectSearch.xaml?q=" + temptext.Replace("│", ""), UriKind.Relative));
+                    this.NavigationService.Navigate(new Uri("/SelectSearch.xaml?q=" + Uri.EscapeDataString(temptext.Replace("│", "")), UriKind.Relative));
                 }
                 else if (Setting.DefaultIndex == 1)
                 {

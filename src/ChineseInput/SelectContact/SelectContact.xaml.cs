@@ -78,13 +78,13 @@ namespace ChineseInput
                 type = parameters["type"];
                 // The strip keeps the text after "[/Title]" and one more character, since the tag
                 // is 8 characters long and the start adds 9. For "[Title]AB[/Title]\nHi" the tag
-                // starts at 9, so the kept text starts at 18 and is "Hi". At least one character
-                // must follow the tag, or the start passes Length and Substring throws.
+                // starts at 9, so the kept text starts at 18 and is "Hi". With nothing after the
+                // tag the kept text is empty.
                 Msg = parameters["Msg"];
 
                 // 摘要：如果實心黑網查詢時，要清除網址。
                 if (Msg.StartsWith("[Title]") && (Msg.IndexOf("[/Title]") > 0))
-                    Msg = Msg.Substring(Msg.IndexOf("[/Title]") + 9, (Msg.Length) - (Msg.IndexOf("[/Title]") + 9));
+                    Msg = Msg.Substring(Math.Min(Msg.IndexOf("[/Title]") + 9, Msg.Length));
 
                 // A single button means an Add or Edit form is open and shows only its Save
                 // button. Returning from a chooser navigates back to this page, and rebuilding the
@@ -104,7 +104,7 @@ namespace ChineseInput
 
                     // 摘要：如果實心黑網查詢時，要清除網址。
                     if (Msg.StartsWith("[Title]") && (Msg.IndexOf("[/Title]") > 0))
-                        Msg = Msg.Substring(Msg.IndexOf("[/Title]") + 9, (Msg.Length) - (Msg.IndexOf("[/Title]") + 9));
+                        Msg = Msg.Substring(Math.Min(Msg.IndexOf("[/Title]") + 9, Msg.Length));
 
 
                     // Same single-button guard as the Msg branch above.
@@ -145,7 +145,7 @@ namespace ChineseInput
                     Edit_Contact.Visibility = Visibility.Visible;
 
                 if (!string.IsNullOrWhiteSpace(contactFilterString.Text))
-                    Add_Name.Text = contactFilterString.Text;
+                    (Target == "Edit" ? Edit_Name : Add_Name).Text = contactFilterString.Text;
 
                 ApplicationBar.IsVisible = true;
             }
@@ -1003,12 +1003,12 @@ namespace ChineseInput
             // Open the database file.
             try
             {
-                // Any failure to open is taken as a missing file, which is then created with its
-                // schema and one default contact. This runs on every page construction; an
+                // A missing file is created with its schema and one default contact; any other
+                // failure to open is left to the caller. This runs on every page construction; an
                 // existing file is only opened and closed.
                 db.Open("Contact.fdb");
             }
-            catch //若資料庫不存在，則新增之
+            catch (System.IO.FileNotFoundException) //若資料庫不存在，則新增之
             {
                 // Create an array with Field objects.
                 var fields = new List<Field>(20);
