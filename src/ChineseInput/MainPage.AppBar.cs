@@ -34,13 +34,13 @@ namespace ChineseInput
             string[,] temp_FullList = Class.ReadText.To2DArray(TextFile, 2);
 
             // 計算幅數
-            int XXXLoop = temp_FullList.GetLength(0) / NumBtn;
+            int total_row = temp_FullList.GetLength(0) / NumBtn;
             // Ceiling division gives a partial last row its own panel. With 23 entries and NumBtn
             // 5, 23 / 5 is 4 and the remainder 3 makes it 5 rows. NumBtn must be above zero
             // because it is a divisor.
-            if (temp_FullList.GetLength(0) % NumBtn > 0) XXXLoop++;
+            if (temp_FullList.GetLength(0) % NumBtn > 0) total_row++;
 
-            for (int XXX = 0; XXX < XXXLoop; XXX++)
+            for (int row = 0; row < total_row; row++)
             {
                 //創建StackPanel 
                 StackPanel temp_StackPanel = new StackPanel();
@@ -48,11 +48,11 @@ namespace ChineseInput
                 temp_StackPanel.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
                 temp_StackPanel.VerticalAlignment = VerticalAlignment.Stretch;
 
-                for (int YYY = 0; YYY < NumBtn; YYY++)
+                for (int col = 0; col < NumBtn; col++)
                 {
                     // Only the last row can be short. Once its entries run out the inner loop
                     // breaks, so 23 entries in rows of 5 leave 3 buttons in the fifth row.
-                    if ((YYY + XXX * NumBtn) < temp_FullList.GetLength(0))
+                    if ((col + row * NumBtn) < temp_FullList.GetLength(0))
                     {
                         //創建按鈕.
                         Button temp_Btn = new Button();
@@ -61,12 +61,12 @@ namespace ChineseInput
                         ImgBtn.Height = 48;
                         ImgBtn.Width = 48;
                         ImgBtn.Stretch = Stretch.Fill;
-                        ImgBtn.Source = new BitmapImage(new System.Uri(temp_FullList[YYY + XXX * NumBtn, 0], UriKind.Relative));
+                        ImgBtn.Source = new BitmapImage(new System.Uri(temp_FullList[col + row * NumBtn, 0], UriKind.Relative));
                         temp_Btn.Content = ImgBtn;
    
                         // Column 1 becomes the button's Tag. Column 0 is used only for the image,
                         // which is shown at 48 by 48 whatever its file size.
-                        temp_Btn.Tag = temp_FullList[YYY + XXX * NumBtn, 1]; 
+                        temp_Btn.Tag = temp_FullList[col + row * NumBtn, 1]; 
                         temp_Btn.Width = BtnWidth;
                         temp_Btn.Height = BtnHeight;
                         temp_Btn.Style = (Style)Application.Current.Resources[BtnStyle];
@@ -125,14 +125,14 @@ namespace ChineseInput
             // A Left at or past the count leaves the bar untouched.
             if (Left < base.ApplicationBar.Buttons.Count)
             {
-                ApplicationBarIconButton ABMI = null;
+                ApplicationBarIconButton ABIB = null;
 
                 // Removal runs from the end so that the indices still to visit are not shifted by
                 // earlier removals. The first Left buttons are kept.
                 for (int i = base.ApplicationBar.Buttons.Count - 1; i >= Left; i--)
                 {
-                    ABMI = base.ApplicationBar.Buttons[i] as ApplicationBarIconButton;
-                    base.ApplicationBar.Buttons.Remove(ABMI);
+                    ABIB = base.ApplicationBar.Buttons[i] as ApplicationBarIconButton;
+                    base.ApplicationBar.Buttons.Remove(ABIB);
                 }
             }
         }

@@ -316,7 +316,7 @@ namespace ChineseInput
             List<WhatsApp_Emoji> temp_list = new List<WhatsApp_Emoji>();
             for (int i = 0; i < WhatsApp_Tag_String.GetLength(0); i++)
             {
-                temp_list.Add(new WhatsApp_Emoji { imagesource2 = new BitmapImage(new Uri(WhatsApp_Tag_String[i, 0], UriKind.Relative)), tag = WhatsApp_Tag_String[i, 1] });
+                temp_list.Add(new WhatsApp_Emoji { imagesource = new BitmapImage(new Uri(WhatsApp_Tag_String[i, 0], UriKind.Relative)), tag = WhatsApp_Tag_String[i, 1] });
             }
             Target_ListBox.ItemsSource = temp_list;
         }

@@ -59,22 +59,22 @@ namespace ChineseInput
                         }
                         else
                         {
-                            Button btn3 = new Button();
-                            btn3.Content = Assoc[j];
-                            btn3.Width = 30 + 27 * Assoc[j].Length;
-                            btn3.Height = 70;
-                            btn3.Style = (Style)Application.Current.Resources["Button_Result"];
-                            btn3.HorizontalAlignment = HorizontalAlignment.Left;
-                            btn3.VerticalAlignment = VerticalAlignment.Stretch;
-                            btn3.HorizontalContentAlignment = HorizontalAlignment.Center;
-                            btn3.VerticalContentAlignment = VerticalAlignment.Center;
-                            btn3.Click += new RoutedEventHandler(InsertResult_Click);
-                            btn3.BorderThickness = new Thickness(0);
-                            btn3.Padding = new Thickness(0);
-                            btn3.Margin = new Thickness(0);
-                            btn3.FontFamily = new FontFamily("Segoe WP");
-                            btn3.FontSize = 26.667;
-                            Panel.Children.Add(btn3);
+                            Button item = new Button();
+                            item.Content = Assoc[j];
+                            item.Width = 30 + 27 * Assoc[j].Length;
+                            item.Height = 70;
+                            item.Style = (Style)Application.Current.Resources["Button_Result"];
+                            item.HorizontalAlignment = HorizontalAlignment.Left;
+                            item.VerticalAlignment = VerticalAlignment.Stretch;
+                            item.HorizontalContentAlignment = HorizontalAlignment.Center;
+                            item.VerticalContentAlignment = VerticalAlignment.Center;
+                            item.Click += new RoutedEventHandler(InsertResult_Click);
+                            item.BorderThickness = new Thickness(0);
+                            item.Padding = new Thickness(0);
+                            item.Margin = new Thickness(0);
+                            item.FontFamily = new FontFamily("Segoe WP");
+                            item.FontSize = 26.667;
+                            Panel.Children.Add(item);
                         }
                         // The last word placed closes the final row and ends the method. If the
                         // last word overflowed instead, the break above leaves it for one more
@@ -122,22 +122,22 @@ namespace ChineseInput
                         }
                         else
                         {
-                            Button btn3 = new Button();
-                            btn3.Content = Assoc[j];
-                            btn3.Width = 30 + 27 * Assoc[j].Length;
-                            btn3.Height = 70;
-                            btn3.Style = (Style)Application.Current.Resources["Button_Result"];
-                            btn3.HorizontalAlignment = HorizontalAlignment.Left;
-                            btn3.VerticalAlignment = VerticalAlignment.Stretch;
-                            btn3.HorizontalContentAlignment = HorizontalAlignment.Center;
-                            btn3.VerticalContentAlignment = VerticalAlignment.Center;
-                            btn3.Click += new RoutedEventHandler(InsertResult_Click);
-                            btn3.BorderThickness = new Thickness(0);
-                            btn3.Padding = new Thickness(0);
-                            btn3.Margin = new Thickness(0);
-                            btn3.FontFamily = new FontFamily("Segoe WP");
-                            btn3.FontSize = 26.667;
-                            Panel.Children.Add(btn3);
+                            Button item = new Button();
+                            item.Content = Assoc[j];
+                            item.Width = 30 + 27 * Assoc[j].Length;
+                            item.Height = 70;
+                            item.Style = (Style)Application.Current.Resources["Button_Result"];
+                            item.HorizontalAlignment = HorizontalAlignment.Left;
+                            item.VerticalAlignment = VerticalAlignment.Stretch;
+                            item.HorizontalContentAlignment = HorizontalAlignment.Center;
+                            item.VerticalContentAlignment = VerticalAlignment.Center;
+                            item.Click += new RoutedEventHandler(InsertResult_Click);
+                            item.BorderThickness = new Thickness(0);
+                            item.Padding = new Thickness(0);
+                            item.Margin = new Thickness(0);
+                            item.FontFamily = new FontFamily("Segoe WP");
+                            item.FontSize = 26.667;
+                            Panel.Children.Add(item);
                         }
                         if (j == Assoc.Length - 1)
                         {

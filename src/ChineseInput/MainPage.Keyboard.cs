@@ -56,12 +56,12 @@ namespace ChineseInput
                             ResultsExt.Children.Add(panel);
                             // Each row is followed by a 2-pixel separator line, including the
                             // final partial row.
-                            Rectangle Bordinteger = new Rectangle();
-                            Bordinteger.Height = 2;
-                            Bordinteger.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
-                            Bordinteger.VerticalAlignment = System.Windows.VerticalAlignment.Top;
-                            Bordinteger.Fill = Class.Define.GetColorFromHexa("#FF3A393A");
-                            ResultsExt.Children.Add(Bordinteger);
+                            Rectangle LastBord = new Rectangle();
+                            LastBord.Height = 2;
+                            LastBord.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
+                            LastBord.VerticalAlignment = System.Windows.VerticalAlignment.Top;
+                            LastBord.Fill = Class.Define.GetColorFromHexa("#FF3A393A");
+                            ResultsExt.Children.Add(LastBord);
                         return;}
                     Button item = new Button();
                     item.Content = Result[i + page * Start];

@@ -15,7 +15,7 @@ namespace ChineseInput
     /// </summary>
     public class WhatsApp_Emoji
     {
-        public ImageSource imagesource2 { get; set; }
+        public ImageSource imagesource { get; set; }
         public string content { get; set; }
         public string tag { get; set; }
     }

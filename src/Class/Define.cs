@@ -17,8 +17,8 @@ namespace ChineseInput.Class
 		/// </summary>
 		public static bool IsLightTheme()
         {
-            String backgroundColor = Application.Current.Resources["PhoneForegroundColor"].ToString();
-            if (backgroundColor == "#DE000000") //Light Theme color
+            String foregroundColor = Application.Current.Resources["PhoneForegroundColor"].ToString();
+            if (foregroundColor == "#DE000000") //Light Theme color
                 return true;
             else
                 return false;
