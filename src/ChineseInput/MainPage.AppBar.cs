@@ -265,8 +265,7 @@ namespace ChineseInput
             // until an emoji insert switches back.
             RemoveBorder.Visibility = Visibility.Collapsed;
             RedoBorder.Visibility = Visibility.Visible;
-            TextArea.UpdateLayout
-                ();
+            TextArea.UpdateLayout();
         }
 
         private void TextArea_ReDoBtn_Click(object sender, RoutedEventArgs e)

@@ -152,7 +152,7 @@ namespace ChineseInput
                 Load_Notes();
 
                 var tile = Microsoft.Phone.Shell.ShellTile.ActiveTiles
-                    .FirstOrDefault(x => ((ShellTile)x).NavigationUri.ToString().EndsWith("/OpenText.xaml?ID=" + ID_No.ToString()));
+                    .FirstOrDefault(x => x.NavigationUri.ToString().EndsWith("/OpenText.xaml?ID=" + ID_No.ToString()));
                 if (tile != null)
                 {
                     tile.Delete();
@@ -171,7 +171,7 @@ namespace ChineseInput
             // An existing tile is deleted and recreated rather than kept, so the tile takes the
             // note's current name and content. FileName serves as both the front and back title.
             Microsoft.Phone.Shell.ShellTile tile = Microsoft.Phone.Shell.ShellTile.ActiveTiles
-                    .FirstOrDefault(x => ((ShellTile)x).NavigationUri.ToString().EndsWith("/OpenText.xaml?ID=" + ID_No.ToString()));
+                    .FirstOrDefault(x => x.NavigationUri.ToString().EndsWith("/OpenText.xaml?ID=" + ID_No.ToString()));
             if (tile == null)
             {
                 Microsoft.Phone.Shell.StandardTileData TileData = new Microsoft.Phone.Shell.StandardTileData

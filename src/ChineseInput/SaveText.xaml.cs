@@ -106,12 +106,12 @@ namespace ChineseInput
 			Effects.Vibrate();
 			if (string.IsNullOrWhiteSpace(FileName.Text) == true)
 			{
-				MessageBoxResult InputResult = MessageBox.Show("請輸入筆記名稱。", "無效輸入", MessageBoxButton.OK);
+				MessageBox.Show("請輸入筆記名稱。", "無效輸入", MessageBoxButton.OK);
 				Effects.Vibrate();
 			}
 			else if (string.IsNullOrWhiteSpace(TextArea.Text) == true)
 			{
-				MessageBoxResult InputResult = MessageBox.Show("請輸入筆記內容。", "無效輸入", MessageBoxButton.OK);
+				MessageBox.Show("請輸入筆記內容。", "無效輸入", MessageBoxButton.OK);
 				Effects.Vibrate();
 			}
 			else

@@ -21,9 +21,7 @@ namespace ChineseInput.Class
                 // message and the null result.
                 using (StreamReader tempreader = new StreamReader(Application.GetResourceStream(new System.Uri(Textfile_Path, UriKind.Relative)).Stream))
                 {
-                    string[] temparray = tempreader.ReadToEnd().Replace("\r", "").Split(delimiterChars);
-
-                    return temparray;
+                    return tempreader.ReadToEnd().Replace("\r", "").Split(delimiterChars);
                 }
             }
             catch
@@ -84,7 +82,7 @@ namespace ChineseInput.Class
         /// </summary>
         public static string ToPhase(string _Source)
         {
-            string temp = _Source.ToUpper()
+            return _Source.ToUpper()
             .Replace("Q", "手")
             .Replace("W", "田")
             .Replace("E", "水")
@@ -111,8 +109,6 @@ namespace ChineseInput.Class
             .Replace("B", "月")
             .Replace("N", "弓")
             .Replace("M", "一");
-
-            return temp;
         }
 
         /// <summary>
@@ -121,7 +117,7 @@ namespace ChineseInput.Class
         /// </summary>
         public static string ToKey(string _Source)
         {
-            string temp = _Source.ToUpper()
+            return _Source.ToUpper()
             .Replace("手", "Q")
             .Replace("田", "W")
             .Replace("水", "E")
@@ -148,8 +144,6 @@ namespace ChineseInput.Class
             .Replace("月", "B")
             .Replace("弓", "N")
             .Replace("一", "M");
-
-            return temp;
         }
     }
 }

@@ -362,7 +362,7 @@ namespace FileDbNs
                 return ToFieldType(field, node.AsArray().Select(n => n == null ? null : FromJson(new Field(field.Name, field.Type), n)).ToList());
             }
             return field.Type == DataType.Int ? node.GetValue<int>() : field.Type == DataType.Bool ? node.GetValue<bool>()
-                : field.Type == DataType.Double ? node.GetValue<double>() : (object)node.GetValue<string>();
+                : field.Type == DataType.Double ? node.GetValue<double>() : node.GetValue<string>();
         }
 
         private void Save()

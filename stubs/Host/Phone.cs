@@ -39,7 +39,7 @@ namespace PhoneHost
             if (run != null) run.Unload();
             run = new RunContext(AppContext.BaseDirectory, appAssembly);
             Type type = run.LoadFromAssemblyName(new AssemblyName("PhoneStubs")).GetType("PhoneHost.Host");
-            host = Activator.CreateInstance(type, (IDictionary<string, object>)state, appAssembly);
+            host = Activator.CreateInstance(type, state, appAssembly);
             return (string)type.GetMethod("Start").Invoke(host, new object[] { uri });
         }
 

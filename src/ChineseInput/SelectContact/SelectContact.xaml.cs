@@ -481,14 +481,14 @@ namespace ChineseInput
 
             if (string.IsNullOrWhiteSpace(Add_Name.Text))
             {
-                MessageBoxResult result = MessageBox.Show("請輸入聯絡人名稱。", "無效輸入", MessageBoxButton.OK);
+                MessageBox.Show("請輸入聯絡人名稱。", "無效輸入", MessageBoxButton.OK);
                 Class.Effects.Vibrate();
                 Add_Name.Focus();
             }
             else
                 if (string.IsNullOrWhiteSpace(Add_Tel.Text) && string.IsNullOrWhiteSpace(Add_Email.Text))
                 {
-                    MessageBoxResult result = MessageBox.Show("請輸入聯絡人資料。", "無效輸入", MessageBoxButton.OK);
+                    MessageBox.Show("請輸入聯絡人資料。", "無效輸入", MessageBoxButton.OK);
                     Class.Effects.Vibrate();
                     if (string.IsNullOrWhiteSpace(Add_Tel.Text))
                     {
@@ -540,14 +540,14 @@ namespace ChineseInput
 
             if (string.IsNullOrWhiteSpace(Edit_Name.Text))
             {
-                MessageBoxResult result = MessageBox.Show("請輸入聯絡人名稱。", "無效輸入", MessageBoxButton.OK);
+                MessageBox.Show("請輸入聯絡人名稱。", "無效輸入", MessageBoxButton.OK);
                 Class.Effects.Vibrate();
                 Edit_Name.Focus();
             }
             else
                 if (string.IsNullOrWhiteSpace(Edit_Tel.Text) && string.IsNullOrWhiteSpace(Edit_Email.Text))
                 {
-                    MessageBoxResult result = MessageBox.Show("請輸入聯絡人資料。", "無效輸入", MessageBoxButton.OK);
+                    MessageBox.Show("請輸入聯絡人資料。", "無效輸入", MessageBoxButton.OK);
                     Class.Effects.Vibrate();
                     if (string.IsNullOrWhiteSpace(Edit_Tel.Text))
                     {
