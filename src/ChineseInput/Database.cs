@@ -30,17 +30,17 @@ namespace ChineseInput
             {
                 List<Field> fieldlist = new List<Field>(20);
 
-                Field F_ID = new Field("ID", DataType.Int32);
+                Field F_ID = new Field("ID", DataType.Int);
                 F_ID.IsPrimaryKey = true;
                 fieldlist.Add(F_ID);
 
                 Field F_Discriptiopn = new Field("Discription", DataType.String);
                 fieldlist.Add(F_Discriptiopn);
 
-                Field F_Mode = new Field("Mode", DataType.Boolean);
+                Field F_Mode = new Field("Mode", DataType.Bool);
                 fieldlist.Add(F_Mode);
 
-                Field F_Value = new Field("Value", DataType.Int32);
+                Field F_Value = new Field("Value", DataType.Int);
                 fieldlist.Add(F_Value);
 
                 db.Create("Setting.fdb", fieldlist.ToArray());
@@ -93,14 +93,14 @@ namespace ChineseInput
             {
                 List<Field> fieldlist = new List<Field>(20);
 
-                Field F_ID = new Field("ID", DataType.Int32);
+                Field F_ID = new Field("ID", DataType.Int);
                 F_ID.IsPrimaryKey = true;
                 fieldlist.Add(F_ID);
 
                 Field F_Value = new Field("Value", DataType.String);
                 fieldlist.Add(F_Value);
 
-                Field F_IME = new Field("IME", DataType.Int32);
+                Field F_IME = new Field("IME", DataType.Int);
                 fieldlist.Add(F_IME);
 
                 db.Create("Temp.fdb", fieldlist.ToArray());

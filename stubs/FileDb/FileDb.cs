@@ -18,10 +18,7 @@ namespace FileDbNs
     public enum DataType
     {
         Int = 0,
-        Int32 = 0,
-        Integer = 0,
         Bool = 1,
-        Boolean = 1,
         Double = 2,
         String = 3
     }

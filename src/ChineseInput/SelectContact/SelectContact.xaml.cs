@@ -1015,7 +1015,7 @@ namespace ChineseInput
 
                 // ID is the primary key used by every Tag binding and every ...ByKey call, and
                 // numbering starts at 0.
-                Field field = new Field("ID", DataType.Integer);
+                Field field = new Field("ID", DataType.Int);
                 field.IsPrimaryKey = true;
                 field.AutoIncStart = 0;
                 fields.Add(field);
